@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class EncodingSpecificityScore
+{
+
+    private int indice;
+    private string respuestaUsuario;
+    private string respuestaCorrecta;
+    private string estimuloOriginal;
+
+    public int Indice
+    {
+        get
+        {
+            return indice;
+        }
+
+        set
+        {
+            indice = value;
+        }
+    }
+
+    public string RespuestaUsuario
+    {
+        get
+        {
+            return respuestaUsuario;
+        }
+
+        set
+        {
+            respuestaUsuario = value;
+        }
+    }
+
+    public string RespuestaCorrecta
+    {
+        get
+        {
+            return respuestaCorrecta;
+        }
+
+        set
+        {
+            respuestaCorrecta = value;
+        }
+    }
+
+    public string EstimuloOriginal
+    {
+        get
+        {
+            return estimuloOriginal;
+        }
+
+        set
+        {
+            estimuloOriginal = value;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+public class VisualSearchScores
+{
+    private int indice;
+    private string respuestaUsuario;
+    private string respuestaCorrecta;
+    private string presenciaColision;
+
+    //Setters and getters.
+    public int Indice
+    {
+        get { return indice; }
+        set { indice = value; }
+    }
+
+    public string RespuestaUsuario
+    {
+        get { return respuestaUsuario; }
+        set { respuestaUsuario = value; }
+    }
+
+    public string RespuestaCorrecta
+    {
+        get { return respuestaCorrecta; }
+        set { respuestaCorrecta = value; }
+    }
+
+    public string PresenciaColision
+    {
+        get { return presenciaColision; }
+        set { presenciaColision = value; }
+    }
+}

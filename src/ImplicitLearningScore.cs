@@ -1,0 +1,16 @@
+using System.Security.Cryptography;
+using UnityEngine;
+using UnityEngine.UI;
+using Mono.Data.Sqlite;
+
+public class ImplicitLearningScore {
+
+    private int indice;
+    private string respuestaUsuario;
+    private string respuestaCorrecta;
+
+    public int Indice { get { return indice; } set { indice = value; } }
+    public string RespuestaUsuario { get { return respuestaUsuario; } set { respuestaUsuario = value; } }
+    public string RespuestaCorrecta { get { return respuestaCorrecta; } set { respuestaCorrecta = value; } }
+
+}
