@@ -10,6 +10,7 @@ public class ConfGeneral : MonoBehaviour {
 
 	public static string pauseTextPart1 = "¿Está seguro que desea cerrar la prueba ";
 	public static string pauseTextPart2 = "?, No se guardará su progreso.";
+	public static string modalityEffect = "Memorice los siete (7) números que se mostrarán o escuchará en intervalos de un segundo. Luego escríbalos en el mismo orden con el teclado numérico. Presione continuar para iniciar";
 	public GameObject userMenu; //Logbutton object to instantiate
 	public GameObject popUpGeneral; // Pop up to instantiate
 	public GameObject profileObj;

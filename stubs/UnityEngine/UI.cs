@@ -1,0 +1,54 @@
+// Plain stand-in for Unity's UI: the widgets' state only (a person sees it through the host's `show`).
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public bool raycastTarget = true;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+        public TextAnchor alignment;
+    }
+
+    public class Selectable : Behaviour
+    {
+        public bool interactable = true;
+        public Image image { get { return GetComponent<Image>(); } }
+    }
+
+    public class Button : Selectable { }
+
+    public class Scrollbar : Selectable
+    {
+        private float v;
+        public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
+    }
+
+    public class InputField : Selectable
+    {
+        public enum ContentType { Standard, IntegerNumber }
+
+        internal static InputField focused;
+        public string text = "";
+        public ContentType contentType;
+
+        public bool isFocused { get { return focused == this; } }
+        public void Select() { focused = this; }
+    }
+
+    internal static class Mathf
+    {
+        public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
+    }
+}
