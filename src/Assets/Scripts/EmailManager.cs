@@ -41,6 +41,8 @@ public class EmailManager : MonoBehaviour
             mail.Priority = MailPriority.High;
             SmtpClient smtpServer = new SmtpClient("mail.contoso.example");
             smtpServer.Port = 587;
+            string smtpSetting = Environment.GetEnvironmentVariable("WUNDTSLAB_SMTP"); //host:port de un servidor SMTP propio
+            if (!string.IsNullOrEmpty(smtpSetting)) { smtpServer.Host = smtpSetting.Split(':')[0]; smtpServer.Port = int.Parse(smtpSetting.Split(':')[1]); }
             smtpServer.Credentials = new NetworkCredential("licensecontact@contoso.example", "SMTP_PASSWORD_PLACEHOLDER") as ICredentialsByHost;
             smtpServer.EnableSsl = false;
             ServicePointManager.ServerCertificateValidationCallback = delegate (System.Object s,
@@ -75,6 +77,8 @@ public class EmailManager : MonoBehaviour
             mail.Body = htmlBody;
             SmtpClient smtpServer = new SmtpClient("secure152.inmotionhosting.com");
             smtpServer.Port = 587;
+            string smtpSetting = Environment.GetEnvironmentVariable("WUNDTSLAB_SMTP"); //host:port de un servidor SMTP propio
+            if (!string.IsNullOrEmpty(smtpSetting)) { smtpServer.Host = smtpSetting.Split(':')[0]; smtpServer.Port = int.Parse(smtpSetting.Split(':')[1]); }
             smtpServer.Credentials = new NetworkCredential("licensecontact@contoso.example", "SMTP_PASSWORD_PLACEHOLDER") as ICredentialsByHost;
             smtpServer.EnableSsl = true;
             ServicePointManager.ServerCertificateValidationCallback = delegate (System.Object s,

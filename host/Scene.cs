@@ -1,0 +1,169 @@
+// The host does Unity's part: it builds what the Unity scene and its prefabs held (no scenes or prefabs exist
+// in the first commit). One generic rule fills every unset serialized field of a script: a UI field gets a child
+// object of its type named after the field, a list gets as many as the table says, a sprite a blank named
+// placeholder; the table gives the rest (which fields are prefabs and with what script, list lengths, ...).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace WundtsLab.Host
+{
+    public static class Scene
+    {
+        /// <summary>Prefab field name -> script on the prefab's root (MainMenu's experiment fields among them).</summary>
+        public static readonly Dictionary<string, Type> Prefabs = new Dictionary<string, Type>
+        {
+            ["popUp"] = typeof(PopUp), ["popUpPause"] = typeof(PopPauseMenu), ["popUpGeneral"] = typeof(GeneralPopUpOptions),
+            ["generalInformer"] = typeof(TestInfo), ["experimentScores"] = typeof(ResultsManager), ["keyBoard"] = typeof(KeyBoard),
+            ["userMenu"] = typeof(ConfGeneral), ["profileObj"] = typeof(Profiler), ["label"] = typeof(LabelGenerator),
+            ["setOfResult"] = typeof(ASetOfResult), ["notifyElement"] = typeof(NotifyElement),
+            // Experiments (MainMenu field -> script)
+        };
+
+        /// <summary>"Script.field" (or "field") -> length of a list or array field.</summary>
+        public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+        {
+        };
+
+        /// <summary>GameObject fields that start inactive, as in the scene.</summary>
+        public static readonly HashSet<string> Inactive = new HashSet<string>
+        {
+            "loginLogged", "seleccionLicencia", "formObj", "bloqueNotify", "groupCodePanel", "success", "loading", "error",
+        };
+
+        /// <summary>Prefab name -> extra components on its root.</summary>
+        public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
+        {
+        };
+
+        /// <summary>Prefab name -> names of key buttons under a field of it (the keyboard's keys).</summary>
+        public static readonly Dictionary<string, string> Keys = new Dictionary<string, string>
+        {
+            ["keyBoard.abcBlock"] = "ABCDEFGHIJKLMNÑOPQRSTUVWXYZ", ["keyBoard.numBlock"] = "0123456789",
+        };
+
+        private static readonly Dictionary<string, GameObject> built = new Dictionary<string, GameObject>();
+        private static GameObject prefabRoot;
+
+        public static GameObject Canvas { get; private set; }
+        public static GameObject LoginObject { get; private set; }
+        public static GameObject MainMenuObject { get; private set; }
+
+        /// <summary>Builds the scene as the program starts: Login shown, the main menu hidden behind the licence.</summary>
+        public static void Build()
+        {
+            Engine.Reset();
+            built.Clear();
+            prefabRoot = new GameObject("Prefabs");
+            prefabRoot.SetActive(false);
+            Canvas = new GameObject("Canvas") { tag = "TestParent" };
+            Canvas.SetActive(false);
+
+            MainMenuObject = Child(Canvas, "MainMenu");
+            MainMenuObject.tag = "MainMenu";
+            MainMenuObject.SetActive(false);
+            Fill(MainMenuObject.AddComponent<MainMenu>(), "MainMenu");
+            Fill(MainMenuObject.AddComponent<ConfGeneral>(), "MainMenu");
+
+            LoginObject = Child(Canvas, "Login");
+            Login login = LoginObject.AddComponent<Login>();
+            login.mainMenuElement = MainMenuObject;
+            Fill(login, "Login");
+            LicenseManager licencia = login.seleccionLicencia.AddComponent<LicenseManager>();
+            licencia.mainMenuWundts = MainMenuObject;
+            licencia.panelLoginGeneral = LoginObject;
+            licencia.seccionLogin = login.panelLogin;
+            licencia.seccionTarjetasLicencia = login.seleccionLicencia;
+            Fill(licencia, "seleccionLicencia");
+
+            Canvas.SetActive(true);
+        }
+
+        /// <summary>Opens the main menu directly, as LicenseManager does once a licence is granted (tests and tries only).</summary>
+        public static void OpenMainMenu()
+        {
+            LoginObject.SetActive(false);
+            MainMenuObject.SetActive(true);
+        }
+
+        public static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go;
+        }
+
+        /// <summary>The prefab of that field name, built once.</summary>
+        public static GameObject Prefab(string field)
+        {
+            if (built.TryGetValue(field, out GameObject found)) return found;
+            GameObject go = Child(prefabRoot, field);
+            built[field] = go;
+            go.AddComponent<Image>();
+            go.AddComponent<Animation>();
+            if (Extras.TryGetValue(field, out Type[] extras))
+                foreach (Type t in extras) go.AddComponent(t);
+            if (field == "userMenu") go.tag = "UserMenu";
+            Component script = go.AddComponent(Prefabs[field]);
+            Fill(script, field);
+            return go;
+        }
+
+        /// <summary>The generic rule: every unset serialized field of the script gets what the scene would have given it.</summary>
+        public static void Fill(Component script, string owner)
+        {
+            GameObject go = script.gameObject;
+            string type = script.GetType().Name;
+            foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(GameObject).Assembly) continue;
+                object value = f.GetValue(script);
+                Type ft = f.FieldType;
+                Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                if (element != null)
+                {
+                    if (value is IList existing && existing.Count > 0) continue;
+                    if (!Lengths.TryGetValue(type + "." + f.Name, out int n) && !Lengths.TryGetValue(f.Name, out n)) n = 0;
+                    if (!Makes(element)) { if (value == null && !ft.IsArray) f.SetValue(script, Activator.CreateInstance(ft)); continue; }
+                    IList list = ft.IsArray ? Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < n; i++)
+                    {
+                        object item = Make(go, element, f.Name + "[" + i + "]", owner);
+                        if (ft.IsArray) list[i] = item; else list.Add(item);
+                    }
+                    f.SetValue(script, list);
+                }
+                else if (value == null && Makes(ft))
+                {
+                    f.SetValue(script, f.Name == "thisObject" ? go : Make(go, ft, f.Name, owner));
+                }
+            }
+        }
+
+        private static bool Makes(Type t)
+        {
+            return t == typeof(GameObject) || t == typeof(Sprite) || typeof(Component).IsAssignableFrom(t);
+        }
+
+        private static object Make(GameObject parent, Type t, string name, string owner)
+        {
+            if (t == typeof(Sprite)) return new Sprite(name);
+            if (t == typeof(GameObject) && Prefabs.ContainsKey(name)) return Prefab(name);
+            GameObject go = Child(parent, name);
+            if (Inactive.Contains(name)) go.SetActive(false);
+            go.AddComponent<Animation>();
+            if (t == typeof(GameObject) || t == typeof(Button) || t == typeof(InputField)) go.AddComponent<Image>();
+            if (Keys.TryGetValue(owner + "." + name, out string keys))
+                foreach (char k in keys) Child(go, k.ToString()).AddComponent<Button>();
+            if (t == typeof(GameObject)) return go;
+            if (typeof(Transform).IsAssignableFrom(t)) return go.transform;
+            Component c = go.GetComponent(t) ?? go.AddComponent(t);
+            if (c is MonoBehaviour) Fill(c, name);
+            return c;
+        }
+    }
+}

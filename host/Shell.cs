@@ -1,0 +1,165 @@
+// The host's command loop: reads a person's commands one a line, runs the frames on simulated time and prints
+// what changed on screen (texts, fields, buttons, pictures) and what was heard or opened.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace WundtsLab.Host
+{
+    public class Shell
+    {
+        private Dictionary<string, string> screen = new Dictionary<string, string>();
+        private readonly TextWriter output;
+
+        public Shell(TextWriter output) { this.output = output; }
+
+        /// <summary>Reads commands until `quit` or the end of the input.</summary>
+        public void Run(TextReader input)
+        {
+            output.WriteLine("Wundt's Lab. Órdenes: click <Script>.<método> [campo|texto], type <Script>.<campo> <texto>, key <tecla>, wait <segundos>, show, quit");
+            Engine.Step();
+            Print(Changes());
+            string line;
+            while ((line = input.ReadLine()) != null && line.Trim() != "quit")
+            {
+                if (line.Trim().Length == 0) continue;
+                output.WriteLine("> " + line.Trim());
+                Print(Execute(line));
+            }
+        }
+
+        private void Print(IEnumerable<string> lines)
+        {
+            foreach (string l in lines) output.WriteLine(l);
+        }
+
+        /// <summary>Runs one command and returns what it shows: the changes on screen, or all of it for `show`.</summary>
+        public List<string> Execute(string line)
+        {
+            string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            try
+            {
+                switch (parts[0])
+                {
+                    case "click": Click(parts[1], parts.Length > 2 ? parts[2] : null); Engine.Step(); break;
+                    case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); Engine.Step(); break;
+                    case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true)); Engine.Step(); break;
+                    case "wait": Engine.Run(double.Parse(parts[1], CultureInfo.InvariantCulture)); break;
+                    case "show": Changes(); return Screen().Select(p => p.Key + ": " + p.Value).Concat(Events()).ToList();
+                    default: return new List<string> { "Orden desconocida: " + parts[0] };
+                }
+            }
+            catch (Exception e)
+            {
+                Engine.Step();
+                return new List<string> { "No se pudo: " + (e is TargetInvocationException t ? t.InnerException : e).Message }.Concat(Changes()).ToList();
+            }
+            return Changes();
+        }
+
+        /// <summary>The live, active object of that script (the newest where there are several).</summary>
+        public static MonoBehaviour Find(string script)
+        {
+            MonoBehaviour found = Engine.AllObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => Components(g)).OfType<MonoBehaviour>().LastOrDefault(c => c.GetType().Name == script);
+            if (found == null) throw new InvalidOperationException("no hay " + script + " activo en pantalla");
+            return found;
+        }
+
+        private static IEnumerable<Component> Components(GameObject g)
+        {
+            return typeof(GameObject).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g) as List<Component>;
+        }
+
+        private static void Click(string target, string argument)
+        {
+            string[] sm = target.Split('.');
+            MonoBehaviour script = Find(sm[0]);
+            MethodInfo method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .Where(m => m.Name == sm[1] && m.GetParameters().Length == (argument == null ? 0 : 1)).FirstOrDefault()
+                ?? throw new InvalidOperationException(sm[0] + " no tiene " + sm[1]);
+            object[] args = argument == null ? new object[0] : new[] { Argument(script, method.GetParameters()[0].ParameterType, argument) };
+            method.Invoke(script, args);
+        }
+
+        /// <summary>An argument names a field of the script, else an object of that name inside it, else it is plain text.</summary>
+        private static object Argument(MonoBehaviour script, System.Type type, string argument)
+        {
+            FieldInfo field = script.GetType().GetField(argument, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null && type.IsAssignableFrom(field.FieldType)) return field.GetValue(script);
+            if (typeof(Component).IsAssignableFrom(type))
+                return Engine.Tree(script.gameObject).Where(g => g.name == argument).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null)
+                    ?? throw new InvalidOperationException("no hay " + argument);
+            return Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
+        }
+
+        private static void Type(string target, string text)
+        {
+            string[] sf = target.Split('.');
+            MonoBehaviour script = Find(sf[0]);
+            object value = script.GetType().GetField(sf[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(script);
+            InputField input = value as InputField ?? (value as GameObject)?.GetComponent<InputField>()
+                ?? throw new InvalidOperationException(sf[0] + " no tiene el campo " + sf[1]);
+            input.Select();
+            input.text = text;
+        }
+
+        /// <summary>Every active Text, InputField, Button and Image in the scene, by its path.</summary>
+        public static List<KeyValuePair<string, string>> Screen()
+        {
+            List<KeyValuePair<string, string>> lines = new List<KeyValuePair<string, string>>();
+            foreach (Transform child in WundtsLab.Host.Scene.Canvas.transform)
+                Walk(child.gameObject, "", lines);
+            return lines;
+        }
+
+        private static void Walk(GameObject go, string path, List<KeyValuePair<string, string>> lines)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (Component c in Components(go))
+            {
+                string shown = c switch
+                {
+                    Text t when t.text != "" => "\"" + t.text.Replace("\r", "").Replace("\n", "\\n") + "\"",
+                    InputField i => "[campo" + (i.interactable ? "" : ", bloqueado") + (i.isFocused ? ", foco" : "") + "] \"" + i.text + "\"",
+                    Button b => b.interactable ? "[botón]" : "[botón inactivo]",
+                    Image im when im.sprite != null || im.color != Color.white => "[imagen " + (im.sprite != null ? im.sprite.name + " " : "") + ((Color32)im.color) + "]",
+                    _ => null,
+                };
+                if (shown != null) lines.Add(new KeyValuePair<string, string>(path + go.name + (c is Image && !(go.GetComponent<Text>() is null) ? "#imagen" : ""), shown));
+            }
+            foreach (Transform child in go.transform)
+                Walk(child.gameObject, path + go.name + "/", lines);
+        }
+
+        private static IEnumerable<string> Events()
+        {
+            List<string> events = Engine.events.ToList();
+            Engine.events.Clear();
+            return events.Select(e => "* " + e);
+        }
+
+        /// <summary>What changed on screen since the last look, then the sounds, animations and URLs since then.</summary>
+        public List<string> Changes()
+        {
+            List<string> lines = new List<string>();
+            Dictionary<string, string> now = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, string> p in Screen())
+            {
+                string key = p.Key;
+                for (int n = 2; now.ContainsKey(key); n++) key = p.Key + "~" + n;
+                now[key] = p.Value;
+                if (!screen.TryGetValue(key, out string before) || before != p.Value) lines.Add(p.Key + ": " + p.Value);
+            }
+            foreach (string gone in screen.Keys.Where(k => !now.ContainsKey(k)).Select(k => k.Split('/')[0]).Distinct())
+                lines.Add(now.Keys.Any(k => k.Split('/')[0] == gone) ? gone + ": (parte oculta)" : gone + ": (cerrado)");
+            screen = now;
+            return lines.Concat(Events()).ToList();
+        }
+    }
+}

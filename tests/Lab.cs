@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using WundtsLab.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WundtsLab.Tests
+{
+    /// <summary>Runs the program as a person would, through the host's scene and commands.</summary>
+    public static class Lab
+    {
+        /// <summary>The database lives under the user's documents: every test run gets its own HOME.</summary>
+        [ModuleInitializer]
+        internal static void Home()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "wundtslab-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", null);
+            UnityEngine.Debug.quiet = true;
+        }
+
+        public static Shell Shell { get; private set; }
+
+        /// <summary>The program's start: Login.</summary>
+        public static List<string> Start()
+        {
+            Scene.Build();
+            Shell = new Shell(TextWriter.Null);
+            Engine.Step();
+            return Shell.Changes();
+        }
+
+        /// <summary>Behind the licence: the scene with the main menu opened directly.</summary>
+        public static List<string> Menu()
+        {
+            Start();
+            Scene.OpenMainMenu();
+            Engine.Step();
+            return Shell.Changes();
+        }
+
+        /// <summary>Runs the commands and returns everything they showed.</summary>
+        public static List<string> Run(params string[] commands)
+        {
+            return commands.SelectMany(c => Shell.Execute(c)).ToList();
+        }
+
+        public static T Live<T>() where T : MonoBehaviour { return (T)Shell.Find(typeof(T).Name); }
+    }
+}

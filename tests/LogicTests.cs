@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace WundtsLab.Tests
+{
+    public class LogicTests
+    {
+        private readonly OperacionesLogicasGenerales olg = new OperacionesLogicasGenerales();
+
+        [Fact]
+        public void RandomChoicesNeverRepeatWhatTheyMustAvoid()
+        {
+            for (int n = 0; n < 300; n++)
+            {
+                Assert.NotEqual(2, olg.getRandomNoRepeat(0, 4, 2));
+                int r = olg.getPredefinedRandomNoRepeatNumbers(0, 5, new List<int> { 0, 3, 1 });
+                Assert.Contains(r, new[] { 2, 4 });
+                Assert.DoesNotContain(olg.getPredefinedNoRepeatRandom("0123456789", "2468"), "2468");
+            }
+        }
+
+        [Fact]
+        public void StringComparisonsFollowTheirRules()
+        {
+            Assert.True(olg.buscarMatching("abc", "xxc"));
+            Assert.False(olg.buscarMatching("abc", "xyz"));
+            Assert.True(olg.compararCadenaCompleta("321", "123"));
+            Assert.False(olg.compararCadenaCompleta("124", "123"));
+            Assert.False(olg.compararCadenaCompleta("112", "123"));
+        }
+    }
+}
