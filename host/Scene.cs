@@ -22,11 +22,30 @@ namespace WundtsLab.Host
             ["userMenu"] = typeof(ConfGeneral), ["profileObj"] = typeof(Profiler), ["label"] = typeof(LabelGenerator),
             ["setOfResult"] = typeof(ASetOfResult), ["notifyElement"] = typeof(NotifyElement),
             // Experiments (MainMenu field -> script)
+            ["attentionalBlink"] = typeof(AttentionalBlink), ["changeDetection"] = typeof(ChangeDetection), ["simonEffect"] = typeof(SimonEffect), ["spatilCueing"] = typeof(SpatialCueing), ["stroopEffect"] = typeof(StroopEffect),
+            ["apparentMotion"] = typeof(ApparentMotion), ["garnerInterference"] = typeof(GarnerInterference), ["muller_LyerIllusion"] = typeof(Muller_LyerIllusion), ["signalDetection"] = typeof(SignalDetection), ["visualSearch"] = typeof(VisualSearch),
+            ["metacontrastMasking"] = typeof(MetacontrastMasking), ["modalityEffect"] = typeof(ModalityEffect), ["partialReport"] = typeof(PartialReport), ["suffixEffect"] = typeof(SuffixEffect),
+            ["brown_Peterson"] = typeof(Brown_Peterson), ["positionError"] = typeof(PositionError), ["sternbergSearch"] = typeof(SternbergSearch),
+            ["irrelevantSpeechEffect"] = typeof(IrrelevantSpeechEffect), ["memorySpan"] = typeof(MemorySpan), ["operationSpan"] = typeof(OperationSpan), ["phonologicalSimilarity"] = typeof(PhonologicalSimilarity),
+            ["encodingSpecificity"] = typeof(EncodingSpecificity), ["levelsOfProcessing"] = typeof(LevelsOfProcessing), ["serialPosition"] = typeof(SerialPosition), ["vonRestorffEffect"] = typeof(VonRestorffEffect),
+            ["falseMemory"] = typeof(MemorySpan), ["forgot_it_all_alongEffect"] = typeof(Forgot_it_all_alongEffect),
+            ["linkWordDemostration"] = typeof(LinkWordDemostration), ["mentalRotation"] = typeof(MentalRotation),
+            ["categoricalPerception_Identification"] = typeof(CategoricalPerception_Identification), ["categoricalPerception_Discrimination"] = typeof(CategoricalPerception_Discrimination), ["lexicalDecision"] = typeof(LexicalDecision), ["wordSuperiority"] = typeof(WordSuperiority),
+            ["absoluteIdentification"] = typeof(AbsoluteIdentification), ["implicitLearning"] = typeof(ImplicitLearning),
+            ["decisionMaking"] = typeof(DecisionMaking), ["typicalReasoning"] = typeof(TypicalReasoning), ["riskyDecision"] = typeof(RiskyDecisions), ["montyHall"] = typeof(MontyHall),
+            ["visualAcuity"] = typeof(VisualAcuity), ["astigmatism"] = typeof(Astigmatism), ["lightSensitivity"] = typeof(LightSensitivity), ["nearVision1"] = typeof(NearVision1), ["colorVision"] = typeof(ColorVision),
+            ["audiometer"] = typeof(Oscillator), ["squareCircle"] = typeof(SquareCircle), ["blockAudiometro"] = typeof(BlockAudiometer),
         };
 
         /// <summary>"Script.field" (or "field") -> length of a list or array field.</summary>
         public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
         {
+            // Experiments, part 1: attention, perception, sensory memory
+
+            // Experiments, part 2: short-term, working memory, memory process, metamemory, imagery
+
+            // Experiments, part 3: speech and language, concepts, judgement, visual sensation, audiometer
+
         };
 
         /// <summary>GameObject fields that start inactive, as in the scene.</summary>
@@ -38,6 +57,12 @@ namespace WundtsLab.Host
         /// <summary>Prefab name -> extra components on its root.</summary>
         public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
         {
+            // Experiments, part 1
+
+            // Experiments, part 2
+
+            // Experiments, part 3
+
         };
 
         /// <summary>Prefab name -> names of key buttons under a field of it (the keyboard's keys).</summary>

@@ -121,6 +121,13 @@ namespace WundtsLab.Host
         private static void Walk(GameObject go, string path, List<KeyValuePair<string, string>> lines)
         {
             if (!go.activeInHierarchy) return;
+            if (go.GetComponent<ASetOfResult>() != null)
+            {
+                // A results row is one horizontal line of labels, red when it was answered wrong
+                string cells = string.Join(" | ", Engine.Tree(go).Select(g => g.GetComponent<Text>()).Where(t => t != null).Select(t => t.text));
+                lines.Add(new KeyValuePair<string, string>(path + go.name, (go.GetComponent<Image>().color != Color.white ? "[fila roja] " : "[fila] ") + cells));
+                return;
+            }
             foreach (Component c in Components(go))
             {
                 string shown = c switch

@@ -52,5 +52,18 @@ namespace WundtsLab.Tests
         }
 
         public static T Live<T>() where T : MonoBehaviour { return (T)Shell.Find(typeof(T).Name); }
+
+        /// <summary>A field of a script, private ones included (what the experiment drew, to answer it).</summary>
+        public static object Get(object script, string field)
+        {
+            return script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(script);
+        }
+
+        /// <summary>The results table's rows as shown: the cells joined by " | ", and whether the row is red.</summary>
+        public static List<(string cells, bool red)> Rows()
+        {
+            return Shell.Screen().Where(p => p.Value.StartsWith("[fila"))
+                .Select(p => (p.Value.Substring(p.Value.IndexOf(']') + 2), p.Value.StartsWith("[fila roja]"))).ToList();
+        }
     }
 }
