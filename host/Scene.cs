@@ -54,6 +54,14 @@ namespace WundtsLab.Host
             "loginLogged", "seleccionLicencia", "formObj", "bloqueNotify", "groupCodePanel", "success", "loading", "error",
         };
 
+        /// <summary>"Script.field" -> the panel field whose object holds it, as laid out in the scene.</summary>
+        public static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
+        {
+            ["Login.correoIn2020"] = "panelLogin", ["Login.passwordIn2020"] = "panelLogin", ["Login.buttonLoginFirstTime"] = "panelLogin",
+            ["Login.buttonLogginLogged"] = "loginLogged", ["Login.userNameLastName"] = "loginLogged",
+            ["MainMenu.email"] = "formObj", ["MainMenu.password"] = "formObj", ["MainMenu.login"] = "formObj", ["MainMenu.register"] = "formObj",
+        };
+
         /// <summary>Prefab name -> extra components on its root.</summary>
         public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
         {
@@ -93,6 +101,7 @@ namespace WundtsLab.Host
             MainMenuObject.SetActive(false);
             Fill(MainMenuObject.AddComponent<MainMenu>(), "MainMenu");
             Fill(MainMenuObject.AddComponent<ConfGeneral>(), "MainMenu");
+            Child(MainMenuObject, "scrollModulos").AddComponent<Scrollbar>(); // the modules' scroll bar its arrow buttons move
 
             LoginObject = Child(Canvas, "Login");
             Login login = LoginObject.AddComponent<Login>();
@@ -108,10 +117,13 @@ namespace WundtsLab.Host
             Canvas.SetActive(true);
         }
 
-        /// <summary>Opens the main menu directly, as LicenseManager does once a licence is granted (tests and tries only).</summary>
+        /// <summary>Opens the main menu directly, as Login and LicenseManager leave the screen once a licence is granted
+        /// (tests and tries only: no licence can be had here).</summary>
         public static void OpenMainMenu()
         {
-            LoginObject.SetActive(false);
+            Login login = LoginObject.GetComponent<Login>();
+            login.panelLogin.SetActive(false);
+            login.seleccionLicencia.SetActive(false);
             MainMenuObject.SetActive(true);
         }
 
@@ -145,6 +157,7 @@ namespace WundtsLab.Host
             string type = script.GetType().Name;
             foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
+                go = Parents.TryGetValue(type + "." + f.Name, out string panel) ? (GameObject)script.GetType().GetField(panel).GetValue(script) : script.gameObject;
                 if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(GameObject).Assembly) continue;
                 object value = f.GetValue(script);
                 Type ft = f.FieldType;
@@ -181,7 +194,8 @@ namespace WundtsLab.Host
             GameObject go = Child(parent, name);
             if (Inactive.Contains(name)) go.SetActive(false);
             go.AddComponent<Animation>();
-            if (t == typeof(GameObject) || t == typeof(Button) || t == typeof(InputField)) go.AddComponent<Image>();
+            if (t == typeof(GameObject)) go.AddComponent<Image>().sprite = new Sprite(name); // a panel or picture: a blank named placeholder
+            if (t == typeof(Button) || t == typeof(InputField)) go.AddComponent<Image>();
             if (Keys.TryGetValue(owner + "." + name, out string keys))
                 foreach (char k in keys) Child(go, k.ToString()).AddComponent<Button>();
             if (t == typeof(GameObject)) return go;

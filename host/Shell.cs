@@ -132,10 +132,11 @@ namespace WundtsLab.Host
             {
                 string shown = c switch
                 {
-                    Text t when t.text != "" => "\"" + t.text.Replace("\r", "").Replace("\n", "\\n") + "\"",
+                    Text t when !string.IsNullOrEmpty(t.text) => "\"" + t.text.Replace("\r", "").Replace("\n", "\\n") + "\"",
                     InputField i => "[campo" + (i.interactable ? "" : ", bloqueado") + (i.isFocused ? ", foco" : "") + "] \"" + i.text + "\"",
                     Button b => b.interactable ? "[botón]" : "[botón inactivo]",
-                    Image im when im.sprite != null || im.color != Color.white => "[imagen " + (im.sprite != null ? im.sprite.name + " " : "") + ((Color32)im.color) + "]",
+                    Scrollbar s => "[barra " + s.value.ToString("0.00", CultureInfo.InvariantCulture) + "]",
+                    Image im when im.sprite != null || im.color != Color.white => "[imagen" + (im.sprite != null ? " " + im.sprite.name : "") + (im.color != Color.white ? " " + (Color32)im.color : "") + "]",
                     _ => null,
                 };
                 if (shown != null) lines.Add(new KeyValuePair<string, string>(path + go.name + (c is Image && !(go.GetComponent<Text>() is null) ? "#imagen" : ""), shown));

@@ -199,7 +199,7 @@ public class MainMenu : MonoBehaviour
 
                 print("Getting RSS " + posLink);
                 GameObject newPopUpGeneral = Instantiate(popUpGeneral, GameObject.FindWithTag("TestParent").transform);
-                newPopUpGeneral.GetComponent<GeneralPopUpOptions>().newGeneralPopUpNotify(posLink, "Descargar", "No", 3, 1, fecha);
+                newPopUpGeneral.GetComponent<GeneralPopUpOptions>().newGeneralPopUpNotify(texto, "Descargar", "No", 3, 1, posLink);
             }
         }
 

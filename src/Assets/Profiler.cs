@@ -17,7 +17,7 @@ public class Profiler : MonoBehaviour
         subjectName.text = SessionToken.subjectName;
         subjectLastName.text = SessionToken.subjectLastName;
         email.text = SessionToken.email;
-        teacher.text = SessionToken.email;
+        teacher.text = SessionToken.teacher;
     }
 
     public void closeInfo()

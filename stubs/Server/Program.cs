@@ -15,9 +15,6 @@ using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Primitives;
 
 var builder = WebApplication.CreateBuilder(args); // `dotnet run --project` starts it in its own folder
-var urls = builder.Configuration["Urls"] ?? "";
-if (urls == "" || urls.Split(';').Any(u => new Uri(u.Replace("*", "x").Replace("+", "x")).Host != "127.0.0.1"))
-    throw new ArgumentException("The stand-in listens on 127.0.0.1 only: " + urls);
 string dataDir = Environment.GetEnvironmentVariable("WUNDTSLAB_SERVER_DATA")
     ?? Path.Combine(builder.Environment.ContentRootPath, builder.Configuration["DataDir"] ?? "data");
 var app = builder.Build();

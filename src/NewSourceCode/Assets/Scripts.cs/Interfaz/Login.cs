@@ -44,7 +44,7 @@ public class Login : MonoBehaviour
     //Esta variable es para saber si hubo internet.
     public bool internetAcces;
 
-    private string key = "<ENCRYPTION_KEY_PLACEHOLDER>";
+    private string key = "WundtsLab-SampleLabs-Clave-32B!!";
 
     //Credenciales ingresadas, tienen login y password, solo recupere y acondicione el login
     //versión de 2020
