@@ -65,7 +65,7 @@ namespace WundtsLab.Host
         /// <summary>The live, active object of that script (the newest where there are several).</summary>
         public static MonoBehaviour Find(string script)
         {
-            MonoBehaviour found = Engine.AllObjects().Where(g => g.activeInHierarchy)
+            MonoBehaviour found = Engine.ActiveObjects()
                 .SelectMany(g => Components(g)).OfType<MonoBehaviour>().LastOrDefault(c => c.GetType().Name == script);
             if (found == null) throw new InvalidOperationException("no hay " + script + " activo en pantalla");
             return found;

@@ -96,8 +96,8 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag)
         {
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.tag == tag && go.activeInHierarchy) return go;
+            foreach (GameObject go in Engine.ActiveObjects())
+                if (go.tag == tag) return go;
             return null;
         }
     }
@@ -293,10 +293,19 @@ namespace UnityEngine
             frames = 0;
         }
 
-        public static IEnumerable<GameObject> AllObjects()
+        /// <summary>The objects active in the hierarchy, inactive branches left out.</summary>
+        public static IEnumerable<GameObject> ActiveObjects()
         {
             foreach (GameObject root in roots.ToList())
-                foreach (GameObject go in Tree(root)) yield return go;
+                foreach (GameObject go in Active(root)) yield return go;
+        }
+
+        private static IEnumerable<GameObject> Active(GameObject go)
+        {
+            if (!go.active || go.destroyed) yield break;
+            yield return go;
+            foreach (Transform child in go.transform.children.ToList())
+                foreach (GameObject g in Active(child.gameObject)) yield return g;
         }
 
         public static IEnumerable<GameObject> Tree(GameObject go)
@@ -353,7 +362,7 @@ namespace UnityEngine
         public static void Step()
         {
             frames++;
-            List<MonoBehaviour> live = AllObjects().Where(g => g.activeInHierarchy)
+            List<MonoBehaviour> live = ActiveObjects()
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour mb in live)
                 if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
