@@ -8,8 +8,8 @@ namespace WundtsLab.Tests
         [Fact]
         public void OfflineLoginChecksItsFieldsAndTabMovesFocus()
         {
-            string start = string.Join("\n", Lab.Start());
-            Assert.Contains("Login/correoIn2020: [campo, foco] \"\"", start);
+            new SerialUpdateProcess().freeQuery("delete from usuario");
+            Assert.Contains("Login/panelLogin/correoIn2020: [campo, foco] \"\"", Lab.Start());
             Assert.False(Lab.Live<Login>().internetAcces);
 
             Assert.Contains("popUp(Clone)/popText: \"Ingrese la información correspondiente en cada campo.\"", Lab.Run("click Login.loginLoadLicense"));
