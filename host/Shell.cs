@@ -157,10 +157,11 @@ namespace WundtsLab.Host
         {
             List<string> lines = new List<string>();
             Dictionary<string, string> now = new Dictionary<string, string>();
+            Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (KeyValuePair<string, string> p in Screen())
             {
-                string key = p.Key;
-                for (int n = 2; now.ContainsKey(key); n++) key = p.Key + "~" + n;
+                seen[p.Key] = seen.TryGetValue(p.Key, out int n) ? n + 1 : 1;
+                string key = seen[p.Key] == 1 ? p.Key : p.Key + "~" + seen[p.Key];
                 now[key] = p.Value;
                 if (!screen.TryGetValue(key, out string before) || before != p.Value) lines.Add(p.Key + ": " + p.Value);
             }

@@ -19,11 +19,14 @@ namespace WundtsLab.Tests
         internal static void Home()
         {
             string home = Path.Combine(Path.GetTempPath(), "wundtslab-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(home);
+            Directory.CreateDirectory(Path.Combine(home, "Documents")); // the documents folder must exist to be found
             Environment.SetEnvironmentVariable("HOME", home);
-            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", null);
+            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", Offline);
             UnityEngine.Debug.quiet = true;
         }
+
+        /// <summary>No services: a closed loopback port refuses at once.</summary>
+        public const string Offline = "http://127.0.0.1:9";
 
         public static Shell Shell { get; private set; }
 

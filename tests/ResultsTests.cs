@@ -48,7 +48,7 @@ namespace WundtsLab.Tests
         public void AFailedUploadStaysQueuedUntilTheSettingsPeriodicUploadSendsIt()
         {
             sql.freeQuery("delete from queue_request");
-            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", "http://127.0.0.1:9");
+            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", Lab.Offline);
             Lab.Menu();
             Result(new[] { "1", "A", "B", "False" });
             Lab.Run("wait 1");

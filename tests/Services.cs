@@ -40,6 +40,6 @@ namespace WundtsLab.Tests
             Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", Url);
         }
 
-        public void Dispose() { Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", null); }
+        public void Dispose() { Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", Lab.Offline); }
     }
 }

@@ -71,7 +71,7 @@ namespace WundtsLab.Tests
             sql.freeQuery("delete from usuario");
             Lab.Start();
             SignIn("luis.rojas@lab.example", "secreto");
-            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", "http://127.0.0.1:9");
+            Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", Lab.Offline);
             Lab.Start();
             Lab.Run("click Login.loginAsKnownUser", "wait 30");
             LicenseManager card = Lab.Live<LicenseManager>();
