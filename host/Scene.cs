@@ -45,6 +45,8 @@ namespace WundtsLab.Host
             // Experiments, part 2: short-term, working memory, memory process, metamemory, imagery
 
             // Experiments, part 3: speech and language, concepts, judgement, visual sensation, audiometer
+            ["CategoricalPerception_Identification.voces"] = 2, ["CategoricalPerception_Discrimination.voces"] = 2,
+            ["AbsoluteIdentification.voces"] = 9, ["ColorVision.imagenesColorVision"] = 6, ["Oscillator.tools"] = 8,
 
         };
 
@@ -178,6 +180,7 @@ namespace WundtsLab.Host
         {
             if (t == typeof(Sprite)) return new Sprite(name);
             if (t == typeof(GameObject) && Prefabs.ContainsKey(name)) return Prefab(name);
+            if (t == typeof(Image) && Prefabs.ContainsKey(name)) return Prefab(name).GetComponent<Image>(); // a template cell (blockAudiometro)
             GameObject go = Child(parent, name);
             if (Inactive.Contains(name)) go.SetActive(false);
             go.AddComponent<Animation>();

@@ -353,8 +353,9 @@ namespace UnityEngine
         public static void Step()
         {
             frames++;
-            List<MonoBehaviour> live = AllObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            List<GameObject> active = new List<GameObject>();
+            foreach (GameObject root in roots.ToList()) Active(root, active);
+            List<MonoBehaviour> live = active.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour mb in live)
                 if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (MonoBehaviour mb in live)
@@ -369,6 +370,14 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.finished);
             DestroyPending();
+        }
+
+        /// <summary>The active objects of a branch; inactive branches (the prefabs) are not walked.</summary>
+        private static void Active(GameObject go, List<GameObject> into)
+        {
+            if (go.destroyed || !go.active) return;
+            into.Add(go);
+            foreach (Transform child in go.transform.children) Active(child.gameObject, into);
         }
 
         private static void RunInvokes()
