@@ -78,7 +78,7 @@ namespace WundtsLab.Tests
                 right.Add(i % 3 != 2);
                 Lab.Run((G(x, "respuestaCorrecta") == "ES PALABRA") == right[i] ? "key C" : "key M");
             }
-            Check(right.Take(20).ToList());
+            Check(right.Take(20).ToList()); // the 21st trial is shown but not recorded (indice <= REPETICIONES)
         }
 
         [Fact]
@@ -96,6 +96,190 @@ namespace WundtsLab.Tests
                 Lab.Run("click KeyBoard.setLetter " + options[right[i] ? 0 : 1], "key Space");
             }
             Check(right);
+        }
+
+        [Fact]
+        public void AbsoluteIdentificationNineTones()
+        {
+            var x = Open<AbsoluteIdentification>("AbsoluteIdentification");
+            Assert.Contains("* Sonido: voces[8]", Lab.Run("click AbsoluteIdentification.tone9Pressed"));
+            Lab.Run("key Space");
+            var right = new List<bool>();
+            for (int i = 0; i < 20; i++)
+            {
+                int tone = int.Parse(G(x, "respuestaCorrecta").Substring(5));
+                Assert.Contains("* Sonido: voces[" + (tone - 1) + "]", Lab.Run("wait 1"));
+                right.Add(i % 3 != 1);
+                Lab.Run("click AbsoluteIdentification.tone" + (right[i] ? tone : tone % 9 + 1) + "Pressed", "key Space");
+            }
+            Check(right);
+        }
+
+        [Fact]
+        public void ImplicitLearningAlignsTheDot()
+        {
+            var x = Open<ImplicitLearning>("ImplicitLearning");
+            Lab.Run("click ImplicitLearning.left1Pressed", "key Space");
+            string[] buttons = { "left1Pressed", "left2Pressed", "right2Pressed", "right1Pressed" };
+            var right = new List<bool>();
+            for (int i = 0; i < 20; i++)
+            {
+                Lab.Run("wait 1");
+                int loc = (int)Lab.Get(x, "location"), zone = loc <= -63 ? 0 : loc < 0 ? 1 : loc <= 62 ? 2 : 3;
+                right.Add(i % 4 != 3);
+                Lab.Run("click ImplicitLearning." + buttons[right[i] ? zone : (zone + 1) % 4], "key Space");
+            }
+            Check(right);
+        }
+
+        [Fact]
+        public void DecisionMakingFiveQuestions()
+        {
+            Open<DecisionMaking>("DecisionMaking");
+            Lab.Run("key C", "key M", "key C", "key C", "key M");
+            Check(Enumerable.Repeat(true, 5).ToList());
+            Assert.Equal(new[] { "1 | SI", "2 | NO", "3 | SI", "4 | SI", "5 | NO" }, Cells());
+        }
+
+        [Fact]
+        public void TypicalReasoningEightAnswers()
+        {
+            Open<TypicalReasoning>("TypicalReasoning");
+            string[] buttons = { "imposible", "nadaProbable", "muyPocoProbable", "pocoProbable", "probablemente", "quizasSi", "muyProbable", "totalmenteCierto" };
+            for (int i = 0; i < 12; i++) Lab.Run("click TypicalReasoning." + buttons[i % 8] + "ButtonPressed");
+            Check(Enumerable.Repeat(true, 12).ToList());
+            Assert.Equal("1 | IMPOSIBLE", Cells()[0]);
+            Assert.Equal("8 | TOTALMENTE CIERTO", Cells()[7]);
+            Assert.Equal("12 | POCO PROBABLE", Cells()[11]);
+        }
+
+        [Fact]
+        public void RiskyDecisionTwelveQuestions()
+        {
+            Open<RiskyDecisions>("RiskyDecision");
+            for (int i = 0; i < 12; i++) Lab.Run(i % 3 == 0 ? "key M" : "key C");
+            Check(Enumerable.Repeat(true, 12).ToList());
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => i + 1 + (i % 3 == 0 ? " | NO" : " | SI")), Cells());
+        }
+
+        [Fact]
+        public void MontyHallDoors()
+        {
+            var x = Open<MontyHall>("MontyHall");
+            string[] names = { "IZQUIERDA", "CENTRAL", "DERECHA" }, opens = { "openLeftDoor", "openCenterDoor", "openRightDoor" };
+            var right = new List<bool>();
+            Lab.Run("key Space");
+            for (int i = 0; i < 20; i++)
+            {
+                int car = (int)Lab.Get(x, "preResponse"), first = i % 3;
+                Lab.Run("click MontyHall." + opens[first]);
+                Button[] doors = { x.leftDoor, x.centerDoor, x.rightDoor };
+                Assert.Equal(2, doors.Count(d => d.interactable));
+                int second = Enumerable.Range(0, 3).First(d => doors[d].interactable && (d == car) == (i % 4 != 2));
+                right.Add(second == car);
+                Lab.Run("click MontyHall." + opens[second]);
+                Assert.All(doors, d => Assert.Equal("puertaAbierta", d.image.sprite.name));
+                Assert.Equal(car == 1 ? "car" : "goat", x.centerImg.sprite.name);
+                Lab.Run("key Space");
+            }
+            Check(right);
+            Assert.StartsWith("1 | IZQUIERDA | ", Cells()[0]);
+        }
+
+        /// <summary>Arrow keys: the right one for the drawn direction or a wrong one.</summary>
+        private static void Arrows(object x, string[] keys, string pattern)
+        {
+            foreach (char c in pattern)
+            {
+                int d = (int)Lab.Get(x, "correctDirection") - 1;
+                Lab.Run("key " + keys[c == 'r' ? d : (d + 1) % 4]);
+            }
+        }
+
+        [Fact]
+        public void VisualAcuityBothEyes()
+        {
+            var x = Open<VisualAcuity>("VisualAcuity");
+            Assert.Equal("Visual Acuity", SessionToken.experiment);
+            Arrows(x, new[] { "UpArrow", "LeftArrow", "DownArrow", "RightArrow" }, "wrwww" + "rrrrrrr");
+            Check(new List<bool> { true, true });
+            Assert.Equal(new[] { "Izquierdo | 60 | 3", "Derecho | 10 | 0" }, Cells());
+        }
+
+        [Fact]
+        public void LightSensitivityBothEyes()
+        {
+            var x = Open<LightSensitivity>("LightSensitivity");
+            Assert.Equal("Light Sensitivity", SessionToken.experiment);
+            Arrows(x, new[] { "RightArrow", "UpArrow", "LeftArrow", "DownArrow" }, "rwwrrrr" + "r" + "www");
+            Check(new List<bool> { true, true });
+            Assert.Equal(new[] { "Izquierdo | 55% | 0", "Derecho | 205% | 3" }, Cells());
+        }
+
+        [Fact]
+        public void AstigmatismTwoEyes()
+        {
+            Open<Astigmatism>("Astigmatism");
+            Lab.Run("key C", "key M");
+            Check(new List<bool> { false, true });
+            Assert.Equal(new[] { "1 | SI | Astigmatismo posible | Ojo Izquierdo", "2 | NO | Sin Astigmatismo | Ojo Derecho" }, Cells());
+        }
+
+        [Fact]
+        public void NearVision1AndItsPause()
+        {
+            Open<NearVision1>("NearVision1");
+            Assert.Equal("Near Vision 1", SessionToken.experiment);
+            Assert.Contains(Lab.Run("click NearVision1.pauseExperiment"), l => l.StartsWith("popUpPause(Clone)/mensaje: ") && l.Contains("Near Vision 1"));
+            Assert.Contains("popUpPause(Clone): (cerrado)", Lab.Run("click PopPauseMenu.closeThis"));
+            Lab.Run("key C");
+            Assert.Equal(new[] { "1 | SI | Vision > 40CM" }, Cells());
+        }
+
+        [Fact]
+        public void ColorVisionSixPlates()
+        {
+            var x = Open<ColorVision>("ColorVision");
+            var right = new List<bool>();
+            Lab.Run("key Space");
+            for (int i = 0; i < 6; i++)
+            {
+                string number = G(x, "respuestaCorrecta");
+                Assert.Equal("imagenesColorVision[" + "12 29 15 97 16 ".Split(' ').ToList().IndexOf(number) + "]", x.render.sprite.name);
+                right.Add(i % 2 == 0);
+                foreach (char digit in right[i] ? number : "8") Lab.Run("click KeyBoard.setLetter " + digit);
+                Lab.Run("key Space");
+            }
+            Check(right);
+        }
+
+        [Fact]
+        public void AudiometerFourPhasesAndItsPause()
+        {
+            Open<Oscillator>("Audiometer");
+            Assert.Contains("audiometer(Clone): (cerrado)", Lab.Run("click Oscillator.pauseExperiment", "click PopPauseMenu.closeAll"));
+            Assert.DoesNotContain(Lab.Run("wait 3"), l => l.Contains("audiometer") || l.Contains("Sonido"));
+            Open<Oscillator>("Audiometer");
+            Assert.Equal("Audiometro", SessionToken.experiment);
+            var heard = Lab.Run("wait 2", "click Oscillator.reproducirTonoButton", "wait 3");
+            string[] marks = { "X ", "O ", "□ ", "Δ " };
+            var expected = new List<string>();
+            for (int phase = 0; phase < 4; phase++)
+            {
+                var grid = new string[10, 7];
+                for (int hz = 0; hz < 7; hz++)
+                {
+                    int misses = phase == 0 && hz == 0 ? 1 : phase == 3 && hz == 6 ? 10 : 0;
+                    for (int n = 0; n < misses; n++) heard.AddRange(Lab.Run("click Oscillator.noResponse", "wait 3"));
+                    if (misses < 10) heard.AddRange(Lab.Run("click Oscillator.siResponse", "wait 3"));
+                    grid[System.Math.Min(misses, 9), hz] = misses < 10 ? marks[phase] : "<Δ";
+                }
+                for (int v = 0; v < 10; v++) expected.Add(v + 1 + "% | " + string.Join(" | ", Enumerable.Range(0, 7).Select(h => grid[v, h] ?? "--")));
+                expected.Add("# | # | N | E | X | T | # | #");
+            }
+            Assert.Equal(expected, Cells());
+            Assert.Contains("* Sonido: mask", heard);
+            Assert.Contains("* Sonido: audio8000hz", heard);
         }
     }
 }

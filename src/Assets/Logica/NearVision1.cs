@@ -23,7 +23,7 @@ public class NearVision1 : MonoBehaviour
     int lastNumber;
 
     public readonly int REPETICIONES = 20;
-    private string experimentName = "Astigmatism";
+    private string experimentName = "Near Vision 1";
 
     string respuestaCorrecta, respuestaUsuario, muestra;
 

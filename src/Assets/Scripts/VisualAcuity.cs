@@ -182,6 +182,7 @@ public class VisualAcuity : MonoBehaviour {
 
 	void Start () {
 		newVisualAcuity();
+		SessionToken.experiment = experimentName;
 	}//end start
 	
 	// Update is called once per frame

@@ -51,6 +51,7 @@ public class Oscillator : MonoBehaviour
 	// Use this for initialization
 	private void Start () {
         newAudiometrotest();
+        SessionToken.experiment = experimentName;
     }
 
     public void newAudiometrotest()

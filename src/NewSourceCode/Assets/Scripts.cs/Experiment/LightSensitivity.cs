@@ -210,6 +210,7 @@ public class LightSensitivity : MonoBehaviour
     void Start()
     {
         newLightSensitivity();
+        SessionToken.experiment = experimentName;
     }
 
     // Update is called once per frame
