@@ -294,18 +294,11 @@ namespace UnityEngine
         }
 
         /// <summary>The objects active in the hierarchy, inactive branches left out.</summary>
-        public static IEnumerable<GameObject> ActiveObjects()
+        public static List<GameObject> ActiveObjects()
         {
-            foreach (GameObject root in roots.ToList())
-                foreach (GameObject go in Active(root)) yield return go;
-        }
-
-        private static IEnumerable<GameObject> Active(GameObject go)
-        {
-            if (!go.active || go.destroyed) yield break;
-            yield return go;
-            foreach (Transform child in go.transform.children.ToList())
-                foreach (GameObject g in Active(child.gameObject)) yield return g;
+            List<GameObject> active = new List<GameObject>();
+            foreach (GameObject root in roots.ToList()) Active(root, active);
+            return active;
         }
 
         public static IEnumerable<GameObject> Tree(GameObject go)
@@ -378,6 +371,13 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.finished);
             DestroyPending();
+        }
+
+        private static void Active(GameObject go, List<GameObject> into)
+        {
+            if (go.destroyed || !go.active) return;
+            into.Add(go);
+            foreach (Transform child in go.transform.children) Active(child.gameObject, into);
         }
 
         private static void RunInvokes()
