@@ -353,8 +353,8 @@ namespace UnityEngine
         public static void Step()
         {
             frames++;
-            List<MonoBehaviour> live = AllObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> live = new List<MonoBehaviour>();
+            foreach (GameObject root in roots.ToList()) Active(root, live);
             foreach (MonoBehaviour mb in live)
                 if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (MonoBehaviour mb in live)
@@ -369,6 +369,14 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.finished);
             DestroyPending();
+        }
+
+        /// <summary>The scripts of an active object and its active children (inactive branches are skipped whole).</summary>
+        private static void Active(GameObject go, List<MonoBehaviour> live)
+        {
+            if (!go.active || go.destroyed) return;
+            foreach (Component c in go.components) if (c is MonoBehaviour mb) live.Add(mb);
+            foreach (Transform child in go.transform.children) Active(child.gameObject, live);
         }
 
         private static void RunInvokes()
