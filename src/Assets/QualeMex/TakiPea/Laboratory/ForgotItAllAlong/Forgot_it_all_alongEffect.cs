@@ -126,6 +126,10 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
                         temp[1] = respuestaUsuario[0];
                         temp[2] = '_';
                     }
+                    else
+                    {
+                        temp[2] = respuestaUsuario[1];
+                    }
                     respuestaUsuario = temp.ToString();
                 }
                 else
@@ -419,13 +423,14 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
 		cestaFalsos.Add(3);
 		cestaFalsos.Add(6);
 		cestaFalsos.Add(9);
+		cestaFalsos.Add(12);
 		cestaFalsos.Add(15);
 		cestaFalsos.Add(19);
 		cestaFalsos.Add(21);
 		cestaFalsos.Add(25);
 		cestaFalsos.Add(29);
-		cestaFalsos.Add(34);
-		cestaFalsos.Add(37);
+		cestaFalsos.Add(35);
+		cestaFalsos.Add(38);
 
 		respuestas.Add("BOTE");
 		respuestas.Add("COPA");
@@ -465,7 +470,7 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
 		respuestas.Add("POLO");
 		respuestas.Add("JOYA");
 		respuestas.Add("TIZA");
-		respuestas.Add("ODIO");
+		respuestas.Add("TREN");
 		respuestas.Add("TOMO");
 		respuestas.Add("RETO");
 		respuestas.Add("BATE");
