@@ -28,7 +28,7 @@ namespace WundtsLab.Host
             ["brown_Peterson"] = typeof(Brown_Peterson), ["positionError"] = typeof(PositionError), ["sternbergSearch"] = typeof(SternbergSearch),
             ["irrelevantSpeechEffect"] = typeof(IrrelevantSpeechEffect), ["memorySpan"] = typeof(MemorySpan), ["operationSpan"] = typeof(OperationSpan), ["phonologicalSimilarity"] = typeof(PhonologicalSimilarity),
             ["encodingSpecificity"] = typeof(EncodingSpecificity), ["levelsOfProcessing"] = typeof(LevelsOfProcessing), ["serialPosition"] = typeof(SerialPosition), ["vonRestorffEffect"] = typeof(VonRestorffEffect),
-            ["falseMemory"] = typeof(MemorySpan), ["forgot_it_all_alongEffect"] = typeof(Forgot_it_all_alongEffect),
+            ["falseMemory"] = typeof(MemorySpan), ["forgot_it_all_alongEffect"] = typeof(Forgot_it_all_alongEffect), ["remember_Know"] = typeof(Remember_Know),
             ["linkWordDemostration"] = typeof(LinkWordDemostration), ["mentalRotation"] = typeof(MentalRotation),
             ["categoricalPerception_Identification"] = typeof(CategoricalPerception_Identification), ["categoricalPerception_Discrimination"] = typeof(CategoricalPerception_Discrimination), ["lexicalDecision"] = typeof(LexicalDecision), ["wordSuperiority"] = typeof(WordSuperiority),
             ["absoluteIdentification"] = typeof(AbsoluteIdentification), ["implicitLearning"] = typeof(ImplicitLearning),
