@@ -43,6 +43,8 @@ namespace WundtsLab.Host
             // Experiments, part 1: attention, perception, sensory memory
 
             // Experiments, part 2: short-term, working memory, memory process, metamemory, imagery
+            ["PositionError.numeros"] = 9, ["SerialPosition.numeros"] = 9, ["VonRestorffEffect.numeros"] = 9,
+            ["IrrelevantSpeechEffect.voces"] = 3, ["MentalRotation.imagenesDisponibles"] = 36,
 
             // Experiments, part 3: speech and language, concepts, judgement, visual sensation, audiometer
 
