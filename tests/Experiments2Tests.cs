@@ -30,11 +30,11 @@ namespace WundtsLab.Tests
             for (int i = 0; !ok(); i++) { Assert.True(i < 2000, "no llegó"); Lab.Run("wait " + step); }
         }
 
-        /// <summary>n trials: Space, wait until `ready` can be pressed (answering what comes meanwhile), answer; a last Space ends it.</summary>
-        private static List<bool> Trials(object e, string ready, Func<int, bool> answer, Func<bool> meanwhile = null, int n = 20)
+        /// <summary>20 trials: Space, wait until `ready` can be pressed (answering what comes meanwhile), answer; a last Space ends it.</summary>
+        private static List<bool> Trials(object e, string ready, Func<int, bool> answer, Func<bool> meanwhile = null)
         {
             List<bool> right = new List<bool>();
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("key Space");
                 Until(() => On(e, ready) || meanwhile != null && meanwhile());
@@ -60,6 +60,32 @@ namespace WundtsLab.Tests
             Lab.Run("type " + e.GetType().Name + ".responses " + (ok ? right(c) : wrong(c)));
             return ok;
         }
+
+        /// <summary>Answers yes where the correct answer is `yes`, or the other way round when the answer must be wrong.</summary>
+        private static bool Says(object e, string yes, bool ok, string yesCommand, string noCommand)
+        {
+            Lab.Run((S(e, "respuestaCorrecta") == yes) == ok ? yesCommand : noCommand);
+            return ok;
+        }
+
+        /// <summary>Study phase (Space, until continue is back), then Space and n items of 8 s, each typed as `answer` makes it; the expected user cells.</summary>
+        private static List<string> Study(object e, int n, Func<int, string, (string type, string row)> answer)
+        {
+            Lab.Run("key Space");
+            Until(() => On(e, "continueButton"), "10");
+            Lab.Run("key Space", "wait 3");
+            var users = new List<string>();
+            for (int i = 0; i < n; i++)
+            {
+                var a = answer(i, S(e, "respuestaCorrecta"));
+                users.Add(a.row);
+                Lab.Run("type " + e.GetType().Name + ".responses " + a.type, "wait 8");
+            }
+            return users;
+        }
+
+        /// <summary>The two missing letters typed (t), and the word the row then shows.</summary>
+        private static (string, string) Gap(string c, string t) { return (t, c[0] + (t == "" ? "__" : t.ToUpper()) + c[3]); }
 
         /// <summary>Clicks the blocks holding the shown words (any order), or three of them and another.</summary>
         private static bool Blocks(object e, bool ok)
@@ -107,11 +133,7 @@ namespace WundtsLab.Tests
         public void SternbergSearch()
         {
             var e = Open<SternbergSearch>("showInfoSternbergSearch");
-            Rows(Trials(e, "perteneceButton", i =>
-            {
-                Lab.Run((S(e, "respuestaCorrecta") == "PERTENECE") == (i % 3 != 1) ? "key C" : "key M");
-                return i % 3 != 1;
-            }));
+            Rows(Trials(e, "perteneceButton", i => Says(e, "PERTENECE", i % 3 != 1, "key C", "key M")));
         }
 
         [Fact]
@@ -169,16 +191,7 @@ namespace WundtsLab.Tests
         public void EncodingSpecificity()
         {
             var e = Open<EncodingSpecificity>("showInfoEncodingSpecificity");
-            Lab.Run("key Space");
-            Until(() => On(e, "continueButton"), "10");
-            Lab.Run("key Space", "wait 3");
-            var users = new List<string>();
-            for (int i = 0; i < 44; i++)
-            {
-                string c = S(e, "respuestaCorrecta"), t = new[] { c.Substring(1, 2), "xy", "" }[i % 3];
-                users.Add(c[0] + (t == "" ? "__" : t.ToUpper()) + c[3]);
-                Lab.Run("type EncodingSpecificity.responses " + t, "wait 8");
-            }
+            var users = Study(e, 44, (i, c) => Gap(c, new[] { c.Substring(1, 2), "xy", "" }[i % 3]));
             Assert.Equal(users, Rows(Enumerable.Repeat(true, 44).ToList()).Select(r => r[1]));
         }
 
@@ -186,11 +199,7 @@ namespace WundtsLab.Tests
         public void LevelsOfProcessing()
         {
             var e = Open<LevelsOfProcessing>("showInfoLevelsOfProcessing");
-            Rows(Trials(e, "perteneceButton", i =>
-            {
-                Lab.Run((S(e, "respuestaCorrecta") == "VERDADERO") == (i % 3 != 1) ? "click LevelsOfProcessing.pertenece" : "click LevelsOfProcessing.noPertenece");
-                return i % 3 != 1;
-            }));
+            Rows(Trials(e, "perteneceButton", i => Says(e, "VERDADERO", i % 3 != 1, "click LevelsOfProcessing.pertenece", "click LevelsOfProcessing.noPertenece")));
         }
 
         [Fact]
@@ -221,16 +230,7 @@ namespace WundtsLab.Tests
             var e = Open<Forgot_it_all_alongEffect>("showInfoForgot_it_all_alongEffect");
             var fase1 = (List<string>)G(e, "fase1");
             var fase3 = (List<string>)G(e, "fase3");
-            Lab.Run("key Space");
-            Until(() => On(e, "continueButton"), "10");
-            Lab.Run("key Space", "wait 3");
-            var users = new List<string>();
-            for (int i = 0; i < 44; i++)
-            {
-                string c = S(e, "respuestaCorrecta"), t = new[] { c.Substring(1, 2), "XY", "" }[i % 3];
-                users.Add(c[0] + (t == "" ? "__" : t) + c[3]);
-                Lab.Run("type Forgot_it_all_alongEffect.responses " + t, "wait 8");
-            }
+            var users = Study(e, 44, (i, c) => Gap(c, new[] { c.Substring(1, 2), "XY", "" }[i % 3]));
             Lab.Run("key Space");
             for (int i = 0; i < 44; i++)
             {
@@ -274,16 +274,7 @@ namespace WundtsLab.Tests
         public void LinkWordDemostration()
         {
             var e = Open<LinkWordDemostration>("showInfoLinkWordDemostration");
-            Lab.Run("key Space");
-            Until(() => On(e, "continueButton"), "10");
-            Lab.Run("key Space", "wait 3");
-            var users = new List<string>();
-            for (int i = 0; i < 20; i++)
-            {
-                string t = i % 3 == 1 ? "perro" : S(e, "respuestaCorrecta").ToLower();
-                users.Add(t.ToUpper());
-                Lab.Run("type LinkWordDemostration.responses " + t, "wait 8");
-            }
+            var users = Study(e, 20, (i, c) => (i % 3 == 1 ? "perro" : c.ToLower(), i % 3 == 1 ? "PERRO" : c));
             Assert.Equal(users, Rows(Enumerable.Repeat(true, 20).ToList()).Select(r => r[1]));
         }
 

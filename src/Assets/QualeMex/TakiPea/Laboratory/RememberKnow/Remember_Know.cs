@@ -108,7 +108,6 @@ public class Remember_Know : MonoBehaviour
 	{
 		if (indice >= fase2.Count)
 		{
-			blockButtons(true);
 			renderHeader.Add("Índice");
 			renderHeader.Add("Palabra");
 			renderHeader.Add("Respuesta usuario");
