@@ -28,7 +28,7 @@ namespace WundtsLab.Host
             ["brown_Peterson"] = typeof(Brown_Peterson), ["positionError"] = typeof(PositionError), ["sternbergSearch"] = typeof(SternbergSearch),
             ["irrelevantSpeechEffect"] = typeof(IrrelevantSpeechEffect), ["memorySpan"] = typeof(MemorySpan), ["operationSpan"] = typeof(OperationSpan), ["phonologicalSimilarity"] = typeof(PhonologicalSimilarity),
             ["encodingSpecificity"] = typeof(EncodingSpecificity), ["levelsOfProcessing"] = typeof(LevelsOfProcessing), ["serialPosition"] = typeof(SerialPosition), ["vonRestorffEffect"] = typeof(VonRestorffEffect),
-            ["falseMemory"] = typeof(MemorySpan), ["forgot_it_all_alongEffect"] = typeof(Forgot_it_all_alongEffect),
+            ["falseMemory"] = typeof(MemorySpan), ["forgot_it_all_alongEffect"] = typeof(Forgot_it_all_alongEffect), ["remember_Know"] = typeof(Remember_Know),
             ["linkWordDemostration"] = typeof(LinkWordDemostration), ["mentalRotation"] = typeof(MentalRotation),
             ["categoricalPerception_Identification"] = typeof(CategoricalPerception_Identification), ["categoricalPerception_Discrimination"] = typeof(CategoricalPerception_Discrimination), ["lexicalDecision"] = typeof(LexicalDecision), ["wordSuperiority"] = typeof(WordSuperiority),
             ["absoluteIdentification"] = typeof(AbsoluteIdentification), ["implicitLearning"] = typeof(ImplicitLearning),
@@ -43,6 +43,8 @@ namespace WundtsLab.Host
             // Experiments, part 1: attention, perception, sensory memory
 
             // Experiments, part 2: short-term, working memory, memory process, metamemory, imagery
+            ["PositionError.numeros"] = 9, ["SerialPosition.numeros"] = 9, ["VonRestorffEffect.numeros"] = 9,
+            ["IrrelevantSpeechEffect.voces"] = 3, ["MentalRotation.imagenesDisponibles"] = 36,
 
             // Experiments, part 3: speech and language, concepts, judgement, visual sensation, audiometer
             ["CategoricalPerception_Identification.voces"] = 2, ["CategoricalPerception_Discrimination.voces"] = 2,
