@@ -41,6 +41,7 @@ namespace WundtsLab.Host
         public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
         {
             // Experiments, part 1: attention, perception, sensory memory
+            ["MetacontrastMasking.testComponents"] = 8, ["PartialReport.testTones"] = 3,
 
             // Experiments, part 2: short-term, working memory, memory process, metamemory, imagery
 
@@ -54,16 +55,36 @@ namespace WundtsLab.Host
             "loginLogged", "seleccionLicencia", "formObj", "bloqueNotify", "groupCodePanel", "success", "loading", "error",
         };
 
-        /// <summary>Prefab name -> extra components on its root.</summary>
-        public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
+        /// <summary>"Script.field" -> names of a list's elements (so its length) or of a GameObject's children, as in the scene.</summary>
+        public static readonly Dictionary<string, string> Names = new Dictionary<string, string>
         {
             // Experiments, part 1
+            ["ChangeDetection.imagenesDisponibles"] = "distractor," + Series("{0}", 1, 21) + "," + Series("{0} cambiada", 2, 20),
+            ["SignalDetection.listaDeestimulos"] = Series("ruido {0}", 0, 8) + "," + Series("patrón {0}", 8, 15) + "," + Series("patrón marcado {0}", 15, 21),
+            ["SpatialCueing.faces"] = "rostro pasivo,rostro activo", ["SquareCircle.shapes"] = "cuadrado,círculo",
+            ["Muller_LyerIllusion.leftStimuli"] = "punta superior,punta inferior", ["Muller_LyerIllusion.rightStimuli"] = "punta superior,punta inferior",
+            ["ModalityEffect.numeros"] = Digits, ["SuffixEffect.numeros"] = Digits, ["PartialReport.tonos"] = "tono grave,tono medio,tono agudo",
 
             // Experiments, part 2
 
             // Experiments, part 3
 
         };
+
+        /// <summary>Prefab name -> extra components on its root.</summary>
+        public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
+        {
+            // Experiments, part 1
+            ["squareCircle"] = new[] { typeof(BoxCollider2D), typeof(CircleCollider2D) },
+
+            // Experiments, part 2
+
+            // Experiments, part 3
+
+        };
+
+        private const string Digits = "uno,dos,tres,cuatro,cinco,seis,siete,ocho,nueve";
+        private static string Series(string format, int from, int to) { return string.Join(",", Enumerable.Range(from, to - from).Select(i => string.Format(format, i))); }
 
         /// <summary>Prefab name -> names of key buttons under a field of it (the keyboard's keys).</summary>
         public static readonly Dictionary<string, string> Keys = new Dictionary<string, string>
@@ -149,15 +170,16 @@ namespace WundtsLab.Host
                 object value = f.GetValue(script);
                 Type ft = f.FieldType;
                 Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                string[] names = Names.TryGetValue(type + "." + f.Name, out string named) ? named.Split(',') : null;
                 if (element != null)
                 {
                     if (value is IList existing && existing.Count > 0) continue;
-                    if (!Lengths.TryGetValue(type + "." + f.Name, out int n) && !Lengths.TryGetValue(f.Name, out n)) n = 0;
+                    if (!Lengths.TryGetValue(type + "." + f.Name, out int n) && !Lengths.TryGetValue(f.Name, out n)) n = names?.Length ?? 0;
                     if (!Makes(element)) { if (value == null && !ft.IsArray) f.SetValue(script, Activator.CreateInstance(ft)); continue; }
                     IList list = ft.IsArray ? Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(ft);
                     for (int i = 0; i < n; i++)
                     {
-                        object item = Make(go, element, f.Name + "[" + i + "]", owner);
+                        object item = Make(go, element, names?[i] ?? f.Name + "[" + i + "]", owner);
                         if (ft.IsArray) list[i] = item; else list.Add(item);
                     }
                     f.SetValue(script, list);
@@ -165,6 +187,7 @@ namespace WundtsLab.Host
                 else if (value == null && Makes(ft))
                 {
                     f.SetValue(script, f.Name == "thisObject" ? go : Make(go, ft, f.Name, owner));
+                    foreach (string child in names ?? new string[0]) Make((GameObject)f.GetValue(script), typeof(GameObject), child, owner);
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace WundtsLab.Tests
         internal static void Home()
         {
             string home = Path.Combine(Path.GetTempPath(), "wundtslab-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(home);
+            Directory.CreateDirectory(Path.Combine(home, "Documents")); // the documents folder: without it GetFolderPath(Personal) is empty and the database lands outside HOME
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("WUNDTSLAB_SERVER", null);
             UnityEngine.Debug.quiet = true;

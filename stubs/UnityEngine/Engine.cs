@@ -306,6 +306,15 @@ namespace UnityEngine
                 foreach (GameObject g in Tree(child.gameObject)) yield return g;
         }
 
+        /// <summary>The active objects of a tree; inactive branches (the prefabs) are not walked.</summary>
+        private static IEnumerable<GameObject> Active(GameObject go)
+        {
+            if (!go.active || go.destroyed) yield break;
+            yield return go;
+            foreach (Transform child in go.transform.children.ToList())
+                foreach (GameObject g in Active(child.gameObject)) yield return g;
+        }
+
         internal static bool Alive(MonoBehaviour mb)
         {
             return !mb.destroyed && (mb.gameObject == null || mb.gameObject.activeInHierarchy && mb.enabled);
@@ -353,7 +362,7 @@ namespace UnityEngine
         public static void Step()
         {
             frames++;
-            List<MonoBehaviour> live = AllObjects().Where(g => g.activeInHierarchy)
+            List<MonoBehaviour> live = roots.ToList().SelectMany(Active)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour mb in live)
                 if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }

@@ -122,7 +122,7 @@ public class StroopEffect : MonoBehaviour
                 seScore.RespuestaUsuario = respuestaUsuario;
                 seScore.RespuestaCorrecta = respuestaCorrecta;
 
-                switch (fase)
+                switch (indice <= 21 ? 1 : indice <= 41 ? 2 : 3) //la fase del ensayo que termina
                 {
                     case 1:
                         seScore.Fase = "PALABRAS";

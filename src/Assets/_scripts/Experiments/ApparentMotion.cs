@@ -56,6 +56,7 @@ public class ApparentMotion : MonoBehaviour
             minusButton.interactable = true;
             plusButton.interactable = true;
             CancelInvoke();
+            string radioFin = Math.Round(generalStimuli.transform.localScale.x * 10).ToString(), velocidadFin = (60 / (speed * 8)).ToString() + " RPM"; //el ensayo que termina
             int radio = UnityEngine.Random.Range(6,18);
             generalStimuli.transform.localScale = new Vector2(radio / 10f, radio / 10f);
             int generalSpeed = UnityEngine.Random.Range(1, 5);
@@ -74,8 +75,8 @@ public class ApparentMotion : MonoBehaviour
             {
                 amScore = new ApparentMotionScore();
                 amScore.Indice = indice;
-                amScore.Radio = radio.ToString();
-                amScore.Velocidad = (60 / (speed * 8)).ToString() + " RPM";
+                amScore.Radio = radioFin;
+                amScore.Velocidad = velocidadFin;
                 score.Add(amScore);
             }
             indice++;
