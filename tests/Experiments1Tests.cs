@@ -11,13 +11,6 @@ namespace WundtsLab.Tests
     {
         private readonly List<bool> answers = new List<bool>();
 
-        /// <summary>The card from the main menu, then its start: the live experiment.</summary>
-        private static T Open<T>(string card) where T : MonoBehaviour
-        {
-            Lab.Menu();
-            Lab.Run("click MainMenu." + card, "click TestInfo.startTest");
-            return Lab.Live<T>();
-        }
 
         private static string Get(object script, string field) { return Lab.Get(script, field)?.ToString(); }
 
@@ -56,7 +49,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void AttentionalBlink()
         {
-            AttentionalBlink ab = Open<AttentionalBlink>("showInfoAttentionalBlink");
+            AttentionalBlink ab = Lab.Open<AttentionalBlink>("showInfoAttentionalBlink");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run(i % 2 == 0 ? "click AttentionalBlink.continuarButton" : "key Space", "wait 5.1");
@@ -74,7 +67,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void ChangeDetection()
         {
-            ChangeDetection cd = Open<ChangeDetection>("showInfoChangeDetection");
+            ChangeDetection cd = Lab.Open<ChangeDetection>("showInfoChangeDetection");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("key Space", "wait 2");
@@ -89,7 +82,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void SimonEffect()
         {
-            SimonEffect se = Open<SimonEffect>("showInfoSimonEffect");
+            SimonEffect se = Lab.Open<SimonEffect>("showInfoSimonEffect");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("click SimonEffect.continuar");
@@ -105,7 +98,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void SpatialCueingAndItsPause()
         {
-            SpatialCueing sc = Open<SpatialCueing>("showInfoSpatialCueing");
+            SpatialCueing sc = Lab.Open<SpatialCueing>("showInfoSpatialCueing");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("key Space");
@@ -121,7 +114,7 @@ namespace WundtsLab.Tests
             Lab.Run("key Space");
             Assert.All(Rows().Where((r, i) => !answers[i]), r => Assert.EndsWith(" | - | -", r));
 
-            Open<SpatialCueing>("showInfoSpatialCueing");
+            Lab.Open<SpatialCueing>("showInfoSpatialCueing");
             Lab.Run("key Space", "wait 3", "click SpatialCueing.pauseExperiment", "click PopPauseMenu.closeAll", "wait 20");
             Assert.DoesNotContain(Lab.Shell.Execute("show"), l => l.StartsWith("spatilCueing") || l.StartsWith("popUpPause"));
         }
@@ -129,7 +122,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void StroopEffect()
         {
-            StroopEffect st = Open<StroopEffect>("showInfoStroopEffect");
+            StroopEffect st = Lab.Open<StroopEffect>("showInfoStroopEffect");
             string[] keys = { "key C", "key M", "key B" }, colores = { "ROJO", "AZUL", "VERDE" };
             for (int i = 0; i <= 60; i++)
             {
@@ -145,7 +138,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void ApparentMotionKeepsTheSizeAndTheSpeedThePersonLeft()
         {
-            ApparentMotion am = Open<ApparentMotion>("showInfoApparentMotion");
+            ApparentMotion am = Lab.Open<ApparentMotion>("showInfoApparentMotion");
             List<string> left = new List<string>();
             for (int i = 0; i <= 20; i++)
             {
@@ -162,7 +155,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void GarnerInterference()
         {
-            GarnerInterference gi = Open<GarnerInterference>("showInfoGarnerInterference");
+            GarnerInterference gi = Lab.Open<GarnerInterference>("showInfoGarnerInterference");
             List<string> colors = new List<string>();
             for (int i = 0; i <= 20; i++)
             {
@@ -177,7 +170,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void Muller_LyerIllusion()
         {
-            Muller_LyerIllusion ml = Open<Muller_LyerIllusion>("showInfoMuller_LyerIllusion");
+            Muller_LyerIllusion ml = Lab.Open<Muller_LyerIllusion>("showInfoMuller_LyerIllusion");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("key Space");
@@ -193,7 +186,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void SignalDetection()
         {
-            SignalDetection sd = Open<SignalDetection>("showInfSignalDetection");
+            SignalDetection sd = Lab.Open<SignalDetection>("showInfSignalDetection");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run(i % 2 == 0 ? "key Space" : "click SignalDetection.continuar");
@@ -208,7 +201,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void VisualSearchWithoutTwoDimensionalPhysics()
         {
-            VisualSearch vs = Open<VisualSearch>("showInfoVisualSearch");
+            VisualSearch vs = Lab.Open<VisualSearch>("showInfoVisualSearch");
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("key Space", "wait 1.1");
@@ -225,7 +218,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void MetacontrastMaskingFlashesForFourHundredthsOfASecond()
         {
-            MetacontrastMasking mm = Open<MetacontrastMasking>("showInfoMetacontrastMasking");
+            MetacontrastMasking mm = Lab.Open<MetacontrastMasking>("showInfoMetacontrastMasking");
             string[] keys = { "key G", "key B", "key H", "key N" }, clicks = { "leftUpPressed", "leftDownPressed", "rightUpPressed", "rightDownPressed" };
             for (int i = 0; i <= 20; i++)
             {
@@ -247,7 +240,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void ModalityEffectAndItsPause()
         {
-            ModalityEffect me = Open<ModalityEffect>("showInfoModalityEffect");
+            ModalityEffect me = Lab.Open<ModalityEffect>("showInfoModalityEffect");
             Assert.Equal(ConfGeneral.modalityEffect, me.info.text);
             List<string> tipos = new List<string>();
             for (int i = 0; i < 20; i++)
@@ -269,7 +262,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void PartialReport()
         {
-            PartialReport pr = Open<PartialReport>("showInfPartialReport");
+            PartialReport pr = Lab.Open<PartialReport>("showInfPartialReport");
             Assert.Equal(new[] { "* Sonido: tono grave", "* Sonido: tono medio", "* Sonido: tono agudo" }, Lab.Run("key P", "wait 3.1").Where(l => l.StartsWith("* Sonido")));
             string[] tonos = { "* Sonido: tono agudo", "* Sonido: tono medio", "* Sonido: tono grave" };
             for (int i = 0; i < 20; i++)
@@ -289,7 +282,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void SuffixEffect()
         {
-            SuffixEffect sf = Open<SuffixEffect>("showInfoSuffixEffect");
+            SuffixEffect sf = Lab.Open<SuffixEffect>("showInfoSuffixEffect");
             for (int i = 0; i < 20; i++)
             {
                 List<string> seen = Lab.Run("click SuffixEffect.continuar");

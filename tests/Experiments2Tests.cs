@@ -12,12 +12,6 @@ namespace WundtsLab.Tests
     {
         private static readonly string[] Block = { "firstButtonPressed", "secondButtonPressed", "thirdButtonPressed", "fourthButtonPressed", "fivethButtonPressed", "sixthButtonPressed", "seventhButtonPressed", "eightButtonPressed", "ninethButonPressed" };
 
-        private static T Open<T>(string card) where T : MonoBehaviour
-        {
-            Lab.Menu();
-            Lab.Run("click MainMenu." + card, "click TestInfo.startTest");
-            return Lab.Live<T>();
-        }
 
         private static object G(object e, string f) { return Lab.Get(e, f); }
         private static string S(object e, string f) { return (string)Lab.Get(e, f); }
@@ -100,7 +94,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void BrownPeterson()
         {
-            var e = Open<Brown_Peterson>("showInfoBrown_Perteson");
+            var e = Lab.Open<Brown_Peterson>("showInfoBrown_Perteson");
             int k = 0, hits = 0;
             var tests = new List<string>();
             var rows = Rows(Trials(e, "continueButton", i =>
@@ -123,7 +117,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void PositionErrorWithPauseResumed()
         {
-            var e = Open<PositionError>("showInfoPositionError");
+            var e = Lab.Open<PositionError>("showInfoPositionError");
             Assert.Contains("popUpPause(Clone)/mensaje: \"¿Está seguro que desea cerrar la prueba Position Error?, No se guardará su progreso.\"", Lab.Run("click PositionError.pauseExperiment"));
             Assert.Contains("popUpPause(Clone): (cerrado)", Lab.Run("click PopPauseMenu.closeThis"));
             Rows(Trials(e, "continueButton", i => Typed(e, i % 3 != 1, c => c.ToLower(), Rev)));
@@ -132,14 +126,14 @@ namespace WundtsLab.Tests
         [Fact]
         public void SternbergSearch()
         {
-            var e = Open<SternbergSearch>("showInfoSternbergSearch");
+            var e = Lab.Open<SternbergSearch>("showInfoSternbergSearch");
             Rows(Trials(e, "perteneceButton", i => Says(e, "PERTENECE", i % 3 != 1, "key C", "key M")));
         }
 
         [Fact]
         public void IrrelevantSpeechEffect()
         {
-            var e = Open<IrrelevantSpeechEffect>("showInfoIrrelevantSpeech");
+            var e = Lab.Open<IrrelevantSpeechEffect>("showInfoIrrelevantSpeech");
             var heard = new List<string>();
             var rows = Rows(Trials(e, "continueButton", i =>
             {
@@ -154,14 +148,14 @@ namespace WundtsLab.Tests
         [Fact]
         public void MemorySpan()
         {
-            var e = Open<MemorySpan>("showInfoMemorySpan");
+            var e = Lab.Open<MemorySpan>("showInfoMemorySpan");
             Rows(Trials(e, "continueButton", i => Blocks(e, i % 3 != 1)));
         }
 
         [Fact]
         public void OperationSpan()
         {
-            var e = Open<OperationSpan>("showInfoOperationSpan");
+            var e = Lab.Open<OperationSpan>("showInfoOperationSpan");
             int m = 0, good = 0;
             var math = new List<string>();
             var rows = Rows(Trials(e, "continueButton", i =>
@@ -183,14 +177,14 @@ namespace WundtsLab.Tests
         [Fact]
         public void PhonologicalSimilarity()
         {
-            var e = Open<PhonologicalSimilarity>("showInfoPhonologicalSimilarity");
+            var e = Lab.Open<PhonologicalSimilarity>("showInfoPhonologicalSimilarity");
             Rows(Trials(e, "continueButton", i => Blocks(e, i % 3 != 1)));
         }
 
         [Fact]
         public void EncodingSpecificity()
         {
-            var e = Open<EncodingSpecificity>("showInfoEncodingSpecificity");
+            var e = Lab.Open<EncodingSpecificity>("showInfoEncodingSpecificity");
             var users = Study(e, 44, (i, c) => Gap(c, new[] { c.Substring(1, 2), "xy", "" }[i % 3]));
             Assert.Equal(users, Rows(Enumerable.Repeat(true, 44).ToList()).Select(r => r[1]));
         }
@@ -198,28 +192,28 @@ namespace WundtsLab.Tests
         [Fact]
         public void LevelsOfProcessing()
         {
-            var e = Open<LevelsOfProcessing>("showInfoLevelsOfProcessing");
+            var e = Lab.Open<LevelsOfProcessing>("showInfoLevelsOfProcessing");
             Rows(Trials(e, "perteneceButton", i => Says(e, "VERDADERO", i % 3 != 1, "click LevelsOfProcessing.pertenece", "click LevelsOfProcessing.noPertenece")));
         }
 
         [Fact]
         public void SerialPosition()
         {
-            var e = Open<SerialPosition>("showInfoSerialPosition");
+            var e = Lab.Open<SerialPosition>("showInfoSerialPosition");
             Rows(Trials(e, "continueButton", i => Typed(e, i % 3 != 1, Rev, c => c.Substring(1))));
         }
 
         [Fact]
         public void VonRestorffEffect()
         {
-            var e = Open<VonRestorffEffect>("showInfoVonRestorffEffect");
+            var e = Lab.Open<VonRestorffEffect>("showInfoVonRestorffEffect");
             Rows(Trials(e, "continueButton", i => Typed(e, i % 3 != 1, Rev, c => c.Substring(1) + c[1])));
         }
 
         [Fact]
         public void FalseMemoryRunsMemorySpan()
         {
-            var e = Open<MemorySpan>("showInfoFalseMemory");
+            var e = Lab.Open<MemorySpan>("showInfoFalseMemory");
             Assert.StartsWith("falseMemory", e.gameObject.name);
             Rows(Trials(e, "continueButton", i => Blocks(e, i % 3 != 1)));
         }
@@ -227,7 +221,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void ForgotItAllAlongEffect()
         {
-            var e = Open<Forgot_it_all_alongEffect>("showInfoForgot_it_all_alongEffect");
+            var e = Lab.Open<Forgot_it_all_alongEffect>("showInfoForgot_it_all_alongEffect");
             var fase1 = (List<string>)G(e, "fase1");
             var fase3 = (List<string>)G(e, "fase3");
             var users = Study(e, 44, (i, c) => Gap(c, new[] { c.Substring(1, 2), "XY", "" }[i % 3]));
@@ -248,12 +242,12 @@ namespace WundtsLab.Tests
         [Fact]
         public void RememberKnowWithPauseClosingAll()
         {
-            Open<Remember_Know>("showInfoRemember_Know");
+            Lab.Open<Remember_Know>("showInfoRemember_Know");
             Lab.Run("key Space", "wait 5", "click Remember_Know.pauseExperiment");
             Assert.Contains("remember_Know(Clone): (cerrado)", Lab.Run("click PopPauseMenu.closeAll"));
             Assert.Empty(Lab.Run("wait 120"));
 
-            var e = Open<Remember_Know>("showInfoRemember_Know");
+            var e = Lab.Open<Remember_Know>("showInfoRemember_Know");
             var fase1 = (List<string>)G(e, "fase1");
             Lab.Run("key Space");
             Assert.Matches(" -- (RIMA|SINÓNIMO)\"$", Lab.Run("wait 3").Single(l => l.Contains("/stimuli:")));
@@ -273,7 +267,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void LinkWordDemostration()
         {
-            var e = Open<LinkWordDemostration>("showInfoLinkWordDemostration");
+            var e = Lab.Open<LinkWordDemostration>("showInfoLinkWordDemostration");
             var users = Study(e, 20, (i, c) => (i % 3 == 1 ? "perro" : c.ToLower(), i % 3 == 1 ? "PERRO" : c));
             Assert.Equal(users, Rows(Enumerable.Repeat(true, 20).ToList()).Select(r => r[1]));
         }
@@ -281,7 +275,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void MentalRotation()
         {
-            var e = Open<MentalRotation>("showInfoMentalRotation");
+            var e = Lab.Open<MentalRotation>("showInfoMentalRotation");
             var right = new List<bool>();
             for (int i = 0; i <= 20; i++)
             {

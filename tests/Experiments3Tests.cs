@@ -9,12 +9,6 @@ namespace WundtsLab.Tests
     /// <summary>Experiments, part 3: each run from its card through every trial to its results table.</summary>
     public class Experiments3Tests
     {
-        private static T Open<T>(string card) where T : MonoBehaviour
-        {
-            Lab.Menu();
-            Lab.Run("click MainMenu.showInfo" + card, "click TestInfo.startTest");
-            return Lab.Live<T>();
-        }
 
         private static string G(object script, string field) { return Lab.Get(script, field)?.ToString(); }
 
@@ -31,7 +25,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void CategoricalPerceptionIdentification()
         {
-            var x = Open<CategoricalPerception_Identification>("Categorical_Identification");
+            var x = Lab.Open<CategoricalPerception_Identification>("showInfoCategorical_Identification");
             Lab.Run("key Space");
             var right = new List<bool>();
             for (int i = 0; i < 20; i++)
@@ -48,7 +42,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void CategoricalPerceptionDiscriminationAndItsPause()
         {
-            var x = Open<CategoricalPerception_Discrimination>("Categorical_Discrimination");
+            var x = Lab.Open<CategoricalPerception_Discrimination>("showInfoCategorical_Discrimination");
             Lab.Run("key Space");
             var right = new List<bool>();
             for (int i = 0; i < 20; i++)
@@ -71,7 +65,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void LexicalDecisionStartsByItself()
         {
-            var x = Open<LexicalDecision>("LexicalDecision");
+            var x = Lab.Open<LexicalDecision>("showInfoLexicalDecision");
             var right = new List<bool>();
             for (int i = 0; i < 21; i++)
             {
@@ -84,7 +78,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void WordSuperiorityWithTheKeyboard()
         {
-            var x = Open<WordSuperiority>("WordSuperiority");
+            var x = Lab.Open<WordSuperiority>("showInfoWordSuperiority");
             Lab.Run("key Space");
             var right = new List<bool>();
             for (int i = 0; i < 20; i++)
@@ -101,7 +95,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void AbsoluteIdentificationNineTones()
         {
-            var x = Open<AbsoluteIdentification>("AbsoluteIdentification");
+            var x = Lab.Open<AbsoluteIdentification>("showInfoAbsoluteIdentification");
             Assert.Contains("* Sonido: voces[8]", Lab.Run("click AbsoluteIdentification.tone9Pressed"));
             Lab.Run("key Space");
             var right = new List<bool>();
@@ -118,7 +112,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void ImplicitLearningAlignsTheDot()
         {
-            var x = Open<ImplicitLearning>("ImplicitLearning");
+            var x = Lab.Open<ImplicitLearning>("showInfoImplicitLearning");
             Lab.Run("click ImplicitLearning.left1Pressed", "key Space");
             string[] buttons = { "left1Pressed", "left2Pressed", "right2Pressed", "right1Pressed" };
             var right = new List<bool>();
@@ -135,7 +129,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void DecisionMakingFiveQuestions()
         {
-            Open<DecisionMaking>("DecisionMaking");
+            Lab.Open<DecisionMaking>("showInfoDecisionMaking");
             Lab.Run("key C", "key M", "key C", "key C", "key M");
             Check(Enumerable.Repeat(true, 5).ToList());
             Assert.Equal(new[] { "1 | SI", "2 | NO", "3 | SI", "4 | SI", "5 | NO" }, Cells());
@@ -144,7 +138,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void TypicalReasoningEightAnswers()
         {
-            Open<TypicalReasoning>("TypicalReasoning");
+            Lab.Open<TypicalReasoning>("showInfoTypicalReasoning");
             string[] buttons = { "imposible", "nadaProbable", "muyPocoProbable", "pocoProbable", "probablemente", "quizasSi", "muyProbable", "totalmenteCierto" };
             for (int i = 0; i < 12; i++) Lab.Run("click TypicalReasoning." + buttons[i % 8] + "ButtonPressed");
             Check(Enumerable.Repeat(true, 12).ToList());
@@ -156,7 +150,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void RiskyDecisionTwelveQuestions()
         {
-            Open<RiskyDecisions>("RiskyDecision");
+            Lab.Open<RiskyDecisions>("showInfoRiskyDecision");
             for (int i = 0; i < 12; i++) Lab.Run(i % 3 == 0 ? "key M" : "key C");
             Check(Enumerable.Repeat(true, 12).ToList());
             Assert.Equal(Enumerable.Range(0, 12).Select(i => i + 1 + (i % 3 == 0 ? " | NO" : " | SI")), Cells());
@@ -165,7 +159,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void MontyHallDoors()
         {
-            var x = Open<MontyHall>("MontyHall");
+            var x = Lab.Open<MontyHall>("showInfoMontyHall");
             string[] names = { "IZQUIERDA", "CENTRAL", "DERECHA" }, opens = { "openLeftDoor", "openCenterDoor", "openRightDoor" };
             var right = new List<bool>();
             Lab.Run("key Space");
@@ -199,7 +193,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void VisualAcuityBothEyes()
         {
-            var x = Open<VisualAcuity>("VisualAcuity");
+            var x = Lab.Open<VisualAcuity>("showInfoVisualAcuity");
             Assert.Equal("Visual Acuity", SessionToken.experiment);
             Arrows(x, new[] { "UpArrow", "LeftArrow", "DownArrow", "RightArrow" }, "wrwww" + "rrrrrrr");
             Check(new List<bool> { true, true });
@@ -209,7 +203,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void LightSensitivityBothEyes()
         {
-            var x = Open<LightSensitivity>("LightSensitivity");
+            var x = Lab.Open<LightSensitivity>("showInfoLightSensitivity");
             Assert.Equal("Light Sensitivity", SessionToken.experiment);
             Arrows(x, new[] { "RightArrow", "UpArrow", "LeftArrow", "DownArrow" }, "rwwrrrr" + "r" + "www");
             Check(new List<bool> { true, true });
@@ -219,7 +213,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void AstigmatismTwoEyes()
         {
-            Open<Astigmatism>("Astigmatism");
+            Lab.Open<Astigmatism>("showInfoAstigmatism");
             Lab.Run("key C", "key M");
             Check(new List<bool> { false, true });
             Assert.Equal(new[] { "1 | SI | Astigmatismo posible | Ojo Izquierdo", "2 | NO | Sin Astigmatismo | Ojo Derecho" }, Cells());
@@ -228,7 +222,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void NearVision1AndItsPause()
         {
-            Open<NearVision1>("NearVision1");
+            Lab.Open<NearVision1>("showInfoNearVision1");
             Assert.Equal("Near Vision 1", SessionToken.experiment);
             Assert.Contains(Lab.Run("click NearVision1.pauseExperiment"), l => l.StartsWith("popUpPause(Clone)/mensaje: ") && l.Contains("Near Vision 1"));
             Assert.Contains("popUpPause(Clone): (cerrado)", Lab.Run("click PopPauseMenu.closeThis"));
@@ -239,7 +233,7 @@ namespace WundtsLab.Tests
         [Fact]
         public void ColorVisionSixPlates()
         {
-            var x = Open<ColorVision>("ColorVision");
+            var x = Lab.Open<ColorVision>("showInfoColorVision");
             var right = new List<bool>();
             Lab.Run("key Space");
             for (int i = 0; i < 6; i++)
@@ -256,10 +250,10 @@ namespace WundtsLab.Tests
         [Fact]
         public void AudiometerFourPhasesAndItsPause()
         {
-            Open<Oscillator>("Audiometer");
+            Lab.Open<Oscillator>("showInfoAudiometer");
             Assert.Contains("audiometer(Clone): (cerrado)", Lab.Run("click Oscillator.pauseExperiment", "click PopPauseMenu.closeAll"));
             Assert.DoesNotContain(Lab.Run("wait 3"), l => l.Contains("audiometer") || l.Contains("Sonido"));
-            Open<Oscillator>("Audiometer");
+            Lab.Open<Oscillator>("showInfoAudiometer");
             Assert.Equal("Audiometro", SessionToken.experiment);
             var heard = Lab.Run("wait 2", "click Oscillator.reproducirTonoButton", "wait 3");
             string[] marks = { "X ", "O ", "□ ", "Δ " };

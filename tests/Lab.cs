@@ -56,6 +56,14 @@ namespace WundtsLab.Tests
 
         public static T Live<T>() where T : MonoBehaviour { return (T)Shell.Find(typeof(T).Name); }
 
+        /// <summary>An experiment as a person starts it: its card from the main menu, then `startTest`.</summary>
+        public static T Open<T>(string card) where T : MonoBehaviour
+        {
+            Menu();
+            Run("click MainMenu." + card, "click TestInfo.startTest");
+            return Live<T>();
+        }
+
         /// <summary>A field of a script, private ones included (what the experiment drew, to answer it).</summary>
         public static object Get(object script, string field)
         {
