@@ -106,7 +106,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject?.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
     }
@@ -168,7 +167,6 @@ namespace UnityEngine
             else Engine.roots.Add(gameObject);
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
@@ -184,12 +182,10 @@ namespace UnityEngine
             set { localRotation = parentT == null ? value : Quaternion.Euler(0, 0, value.z - parentT.rotation.z); }
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle)
+        public void Rotate(Vector3 eulers)
         {
-            localRotation = Quaternion.Euler(localRotation.x + xAngle, localRotation.y + yAngle, localRotation.z + zAngle);
+            localRotation = Quaternion.Euler(localRotation.x + eulers.x, localRotation.y + eulers.y, localRotation.z + eulers.z);
         }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
 
         private List<Transform> siblings { get { return parentT != null ? parentT.children : Engine.roots.Select(g => g.transform).ToList(); } }
         public int GetSiblingIndex() { return siblings.IndexOf(this); }
@@ -205,11 +201,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
     }
 
     public class YieldInstruction { }

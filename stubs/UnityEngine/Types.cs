@@ -86,7 +86,7 @@ namespace UnityEngine
     public static class Debug
     {
         /// <summary>The scripts' print output goes to standard error, so the host's screen stays readable.</summary>
-        public static TextWriter output = Console.Error;
+        private static readonly TextWriter output = Console.Error;
         public static bool quiet;
         public static void Log(object message) { if (!quiet) output.WriteLine(message); }
         public static void LogException(Exception e) { output.WriteLine(e); }
@@ -136,7 +136,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float panStereo;
         public void Play() { Engine.events.Add("Sonido: " + gameObject.name); }
-        public void Stop() { }
     }
 
     public class Animation : Behaviour
