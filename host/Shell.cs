@@ -25,7 +25,7 @@ namespace WundtsLab.Host
             Engine.Step();
             Print(Changes());
             string line;
-            while ((line = input.ReadLine()) != null && line.Trim() != "quit")
+            while (!Engine.quit && (line = input.ReadLine()) != null && line.Trim() != "quit")
             {
                 if (line.Trim().Length == 0) continue;
                 output.WriteLine("> " + line.Trim());
@@ -124,25 +124,44 @@ namespace WundtsLab.Host
             if (go.GetComponent<ASetOfResult>() != null)
             {
                 // A results row is one horizontal line of labels, red when it was answered wrong
-                string cells = string.Join(" | ", Engine.Tree(go).Select(g => g.GetComponent<Text>()).Where(t => t != null).Select(t => t.text));
+                string cells = string.Join(" | ", Engine.Tree(go).Select(g => g.GetComponent<Text>()).Where(t => t != null).Select(t => OneLine(t.text)));
                 lines.Add(new KeyValuePair<string, string>(path + go.name, (go.GetComponent<Image>().color != Color.white ? "[fila roja] " : "[fila] ") + cells));
                 return;
             }
+            string place = Place(go.transform);
             foreach (Component c in Components(go))
             {
                 string shown = c switch
                 {
-                    Text t when !string.IsNullOrEmpty(t.text) => "\"" + t.text.Replace("\r", "").Replace("\n", "\\n") + "\"",
+                    Text t when !string.IsNullOrEmpty(t.text) || t.color != Color.white || t.fontSize != 14 || place != "" => "\"" + OneLine(t.text) + "\""
+                        + (t.color != Color.white ? " [color " + (Color32)t.color + "]" : "") + (t.fontSize != 14 ? " [letra " + t.fontSize + "]" : ""),
                     InputField i => "[campo" + (i.interactable ? "" : ", bloqueado") + (i.isFocused ? ", foco" : "") + "] \"" + i.text + "\"",
                     Button b => b.interactable ? "[botón]" : "[botón inactivo]",
                     Scrollbar s => "[barra " + s.value.ToString("0.00", CultureInfo.InvariantCulture) + "]",
-                    Image im when im.sprite != null || im.color != Color.white => "[imagen" + (im.sprite != null ? " " + im.sprite.name : "") + (im.color != Color.white ? " " + (Color32)im.color : "") + "]",
+                    Image im when im.sprite != null || im.color != Color.white || place != "" => "[imagen" + (im.sprite != null ? " " + im.sprite.name : "") + (im.color != Color.white ? " " + (Color32)im.color : "") + "]",
                     _ => null,
                 };
-                if (shown != null) lines.Add(new KeyValuePair<string, string>(path + go.name + (c is Image && !(go.GetComponent<Text>() is null) ? "#imagen" : ""), shown));
+                if (shown == null) continue;
+                lines.Add(new KeyValuePair<string, string>(path + go.name + (c is Image && !(go.GetComponent<Text>() is null) ? "#imagen" : ""), shown + place));
+                place = "";
             }
+            if (place != "") lines.Add(new KeyValuePair<string, string>(path + go.name, place.TrimStart()));
             foreach (Transform child in go.transform)
                 Walk(child.gameObject, path + go.name + "/", lines);
+        }
+
+        private static string OneLine(string text) { return text.Replace("\r", "").Replace("\n", "\\n"); }
+
+        /// <summary>Where a script put the object, its size, turn and scale: only what differs from how the scene built it
+        /// (at the origin, 100 x 100, no turn, scale 1).</summary>
+        private static string Place(Transform t)
+        {
+            Vector2 size = ((RectTransform)t).sizeDelta;
+            float turn = (t.localRotation.z % 360 + 360) % 360;
+            return (t.localPosition.x != 0 || t.localPosition.y != 0 ? " [lugar " + (Vector2)t.localPosition + "]" : "")
+                + (size.x != 100 || size.y != 100 ? " [tamaño " + size + "]" : "")
+                + (turn != 0 ? " [giro " + turn.ToString("0.##", CultureInfo.InvariantCulture) + "°]" : "")
+                + (t.localScale.x != 1 || t.localScale.y != 1 ? " [escala " + (Vector2)t.localScale + "]" : "");
         }
 
         private static IEnumerable<string> Events()

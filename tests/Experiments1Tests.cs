@@ -123,11 +123,14 @@ namespace WundtsLab.Tests
         public void StroopEffect()
         {
             StroopEffect st = Lab.Open<StroopEffect>("showInfoStroopEffect");
-            string[] keys = { "key C", "key M", "key B" }, colores = { "ROJO", "AZUL", "VERDE" };
+            string[] keys = { "key C", "key M", "key B" }, colores = { "ROJO", "AZUL", "VERDE" }, rgb = { "255, 0, 0", "0, 0, 255", "0, 255, 0" };
             for (int i = 0; i <= 60; i++)
             {
                 Lab.Run("key Space", i == 21 || i == 41 ? "wait 3" : "wait 0.1");
-                int k = System.Array.IndexOf(colores, Get(st, "respuestaCorrecta"));
+                // Words are answered by the word, colour sections by the colour the word is drawn in
+                string stimul = Lab.Shown("stroopEffect(Clone)/stimul");
+                int k = stimul.Contains("[color") ? System.Array.FindIndex(rgb, c => stimul.Contains("RGBA(" + c + ", 255)")) : System.Array.IndexOf(colores, stimul.Trim('"'));
+                Assert.Equal(colores[k], Get(st, "respuestaCorrecta"));
                 Lab.Run(Answer(keys[k], keys[(k + 1) % 3]));
             }
             Lab.Run("click StroopEffect.continuar");
@@ -171,12 +174,13 @@ namespace WundtsLab.Tests
         public void Muller_LyerIllusion()
         {
             Muller_LyerIllusion ml = Lab.Open<Muller_LyerIllusion>("showInfoMuller_LyerIllusion");
+            float Length(string side) { return float.Parse(Lab.Shown("muller_LyerIllusion(Clone)/" + side).Split(", ")[1].TrimEnd(')', ']'), System.Globalization.CultureInfo.InvariantCulture); }
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("key Space");
-                bool izquierdo = ((RectTransform)ml.leftStimuli.transform).sizeDelta.y > ((RectTransform)ml.rightStimuli.transform).sizeDelta.y;
+                bool izquierdo = Length("leftStimuli") > Length("rightStimuli");
                 Assert.Equal(izquierdo, Get(ml, "respuestaCorrecta") == "IZQUIERDO");
-                Assert.Equal(Get(ml, "formaestimulos").StartsWith(">-<"), ml.leftStimuli.transform.GetChild(1).localRotation.z != 0);
+                Assert.Equal(Get(ml, "formaestimulos").StartsWith(">-<"), Lab.Shown("muller_LyerIllusion(Clone)/leftStimuli/punta inferior").EndsWith("[giro 180°]"));
                 Lab.Run(Answer(izquierdo ? "key C" : "click Muller_LyerIllusion.rightButtonPressed", izquierdo ? "key M" : "click Muller_LyerIllusion.leftButtonPressed"));
             }
             Lab.Run("click Muller_LyerIllusion.continuar");
@@ -223,9 +227,9 @@ namespace WundtsLab.Tests
             for (int i = 0; i <= 20; i++)
             {
                 Lab.Run("key Space", "wait 1");
-                int sel = (int)Lab.Get(mm, "seleccion");
                 Assert.Equal(new[] { false, false, false, false, true, true, true, true }, mm.testComponents.Select(c => c.gameObject.activeSelf));
-                Assert.Equal(38, ((RectTransform)mm.testComponents[sel + 4].transform).sizeDelta.y);
+                int sel = Enumerable.Range(0, 4).Single(n => Lab.Shown("metacontrastMasking(Clone)/testComponents[" + (n + 4) + "]").EndsWith("[tamaño (30.00, 38.00)]"));
+                Assert.Equal(sel, (int)Lab.Get(mm, "seleccion"));
                 Lab.Run("wait 0.09");
                 Assert.Equal(Get(mm, "masking") == "PRESENTE", mm.testComponents[0].gameObject.activeSelf && !mm.testComponents[4].gameObject.activeSelf);
                 Lab.Run("wait 0.04");

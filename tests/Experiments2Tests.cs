@@ -269,7 +269,9 @@ namespace WundtsLab.Tests
         {
             var e = Lab.Open<LinkWordDemostration>("showInfoLinkWordDemostration");
             var users = Study(e, 20, (i, c) => (i % 3 == 1 ? "perro" : c.ToLower(), i % 3 == 1 ? "PERRO" : c));
-            Assert.Equal(users, Rows(Enumerable.Repeat(true, 20).ToList()).Select(r => r[1]));
+            var rows = Rows(Enumerable.Repeat(true, 20).ToList());
+            Assert.Equal(users, rows.Select(r => r[1]));
+            Assert.All(rows, r => Assert.Contains("\\n", r[3])); // the sample's line breaks, escaped: one row a line
         }
 
         [Fact]

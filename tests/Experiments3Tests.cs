@@ -119,7 +119,10 @@ namespace WundtsLab.Tests
             for (int i = 0; i < 20; i++)
             {
                 Lab.Run("wait 1");
-                int loc = (int)Lab.Get(x, "location"), zone = loc <= -63 ? 0 : loc < 0 ? 1 : loc <= 62 ? 2 : 3;
+                string dot = Lab.Shown("implicitLearning(Clone)/stimuli");
+                float loc = float.Parse(dot.Substring(dot.IndexOf("[lugar (") + 8).Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
+                Assert.Equal((int)Lab.Get(x, "location"), loc);
+                int zone = loc <= -63 ? 0 : loc < 0 ? 1 : loc <= 62 ? 2 : 3;
                 right.Add(i % 4 != 3);
                 Lab.Run("click ImplicitLearning." + buttons[right[i] ? zone : (zone + 1) % 4], "key Space");
             }
@@ -180,12 +183,13 @@ namespace WundtsLab.Tests
             Assert.StartsWith("1 | IZQUIERDA | ", Cells()[0]);
         }
 
-        /// <summary>Arrow keys: the right one for the drawn direction or a wrong one.</summary>
-        private static void Arrows(object x, string[] keys, string pattern)
+        /// <summary>Arrow keys: the right one for the direction the figure is turned to on screen (keys by turn 0°, 90°, 180°, 270°), or a wrong one.</summary>
+        private static void Arrows(string stimuli, string[] keys, string pattern)
         {
             foreach (char c in pattern)
             {
-                int d = (int)Lab.Get(x, "correctDirection") - 1;
+                string shown = Lab.Shown(stimuli);
+                int d = shown.Contains("[giro ") ? int.Parse(shown.Split("[giro ")[1].Split('°')[0]) / 90 : 0;
                 Lab.Run("key " + keys[c == 'r' ? d : (d + 1) % 4]);
             }
         }
@@ -193,9 +197,9 @@ namespace WundtsLab.Tests
         [Fact]
         public void VisualAcuityBothEyes()
         {
-            var x = Lab.Open<VisualAcuity>("showInfoVisualAcuity");
+            Lab.Open<VisualAcuity>("showInfoVisualAcuity");
             Assert.Equal("Visual Acuity", SessionToken.experiment);
-            Arrows(x, new[] { "UpArrow", "LeftArrow", "DownArrow", "RightArrow" }, "wrwww" + "rrrrrrr");
+            Arrows("visualAcuity(Clone)/stimuli", new[] { "RightArrow", "UpArrow", "LeftArrow", "DownArrow" }, "wrwww" + "rrrrrrr");
             Check(new List<bool> { true, true });
             Assert.Equal(new[] { "Izquierdo | 60 | 3", "Derecho | 10 | 0" }, Cells());
         }
@@ -203,9 +207,9 @@ namespace WundtsLab.Tests
         [Fact]
         public void LightSensitivityBothEyes()
         {
-            var x = Lab.Open<LightSensitivity>("showInfoLightSensitivity");
+            Lab.Open<LightSensitivity>("showInfoLightSensitivity");
             Assert.Equal("Light Sensitivity", SessionToken.experiment);
-            Arrows(x, new[] { "RightArrow", "UpArrow", "LeftArrow", "DownArrow" }, "rwwrrrr" + "r" + "www");
+            Arrows("lightSensitivity(Clone)/stimuli", new[] { "DownArrow", "RightArrow", "UpArrow", "LeftArrow" }, "rwwrrrr" + "r" + "www");
             Check(new List<bool> { true, true });
             Assert.Equal(new[] { "Izquierdo | 55% | 0", "Derecho | 205% | 3" }, Cells());
         }

@@ -70,6 +70,9 @@ namespace WundtsLab.Tests
             return script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(script);
         }
 
+        /// <summary>What the screen shows now for the object at that path ("" where it is not listed: as the scene built it).</summary>
+        public static string Shown(string path) { return Shell.Screen().SingleOrDefault(p => p.Key == path).Value ?? ""; }
+
         /// <summary>The results table's rows as shown: the cells joined by " | ", and whether the row is red.</summary>
         public static List<(string cells, bool red)> Rows()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -20,10 +21,14 @@ namespace WundtsLab.Tests
             var menu = Lab.Menu();
             Assert.Contains("popUpGeneral(Clone)/popUpText: \"Nueva versión 2.3.0 disponible: mejoras en los experimentos de memoria\"", menu);
             Assert.Contains("popUpGeneral(Clone)/yesButtonText: \"Descargar\"", menu);
-            Assert.Contains("* URL abierta: https://wlab.example/Wundts-lab/downloads.php", Lab.Run("click GeneralPopUpOptions.yesOption"));
 
             Assert.Contains("MainMenu/scrollModulos: [barra 0.55]", Lab.Run("click MainMenu.scrollRight scrollModulos", "wait 2", "click MainMenu.stopMovingScroll", "wait 1"));
             Assert.Contains("MainMenu/scrollModulos: [barra 0.25]", Lab.Run("click MainMenu.scrollLeft scrollModulos", "wait 1.5", "click MainMenu.stopMovingScroll", "wait 1"));
+
+            // "Descargar" opens the link and quits: the program's command loop ends there
+            var session = new StringWriter();
+            new Shell(session).Run(new StringReader("click GeneralPopUpOptions.yesOption\nshow\n"));
+            Assert.EndsWith("* URL abierta: https://wlab.example/Wundts-lab/downloads.php" + Environment.NewLine + "* Aplicación cerrada" + Environment.NewLine, session.ToString());
         }
 
         [Fact]

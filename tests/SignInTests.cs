@@ -34,7 +34,7 @@ namespace WundtsLab.Tests
             Assert.Contains("Login/seleccionLicencia/numero_licencia: \"Obteniendo información. Por favor espere...\"", Lab.Run("show"));
 
             var card = Lab.Run("wait 30");
-            Assert.Contains("Login/seleccionLicencia/numero_licencia: \"El puesto de trabajo se encuentra registrado.\"", card);
+            Assert.Contains("Login/seleccionLicencia/numero_licencia: \"El puesto de trabajo se encuentra registrado.\" [color RGBA(0, 0, 0, 255)]", card);
             Assert.Contains("Login/seleccionLicencia/buttonContinuarText: \"Volver a login\"", card);
             Assert.False(Scene.MainMenuObject.activeSelf);
             string workspace = File.ReadAllLines(Path.Combine(Services.Data, "workspaces.jsonl")).Single();

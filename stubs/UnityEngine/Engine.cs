@@ -270,6 +270,9 @@ namespace UnityEngine
         /// <summary>What a person would see or hear besides the screen: sounds, animations, URLs, quit.</summary>
         public static readonly List<string> events = new List<string>();
 
+        /// <summary>Set when a script quits the application: the program closes there.</summary>
+        public static bool quit;
+
         public static double time { get { return frames * FrameStep; } }
 
         internal class Invocation
@@ -282,6 +285,7 @@ namespace UnityEngine
         {
             roots.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); keysDown.Clear(); events.Clear();
             frames = 0;
+            quit = false;
         }
 
         /// <summary>The objects active in the hierarchy, inactive branches left out.</summary>

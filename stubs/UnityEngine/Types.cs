@@ -98,7 +98,7 @@ namespace UnityEngine
     {
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void OpenURL(string url) { Engine.events.Add("URL abierta: " + url); }
-        public static void Quit() { Engine.events.Add("Aplicación cerrada"); }
+        public static void Quit() { Engine.events.Add("Aplicación cerrada"); Engine.quit = true; }
     }
 
     public struct Resolution { public int width, height; }
