@@ -66,7 +66,7 @@ namespace UnityEngine
         public byte[] data { get { return Encoding.UTF8.GetBytes(fields.ToString()); } }
     }
 
-    public class WWW : IAwaitable
+    public class WWW : IAwaitable, IDisposable
     {
         private readonly Task<(long, byte[], string)> request;
         public string url { get; private set; }
@@ -82,6 +82,7 @@ namespace UnityEngine
         public bool WaitDone() { request.Wait(); return true; }
         public string error { get { WaitDone(); return request.Result.Item3; } }
         public string text { get { WaitDone(); return Encoding.UTF8.GetString(request.Result.Item2); } }
+        public void Dispose() { }
     }
 }
 
@@ -108,7 +109,7 @@ namespace UnityEngine.Networking
         public bool WaitDone() { task.Wait(); return true; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private readonly string url, method;
         private readonly Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -133,5 +134,8 @@ namespace UnityEngine.Networking
                 })
             };
         }
+
+        /// <summary>Releases the handlers: a script must have read what it needs before.</summary>
+        public void Dispose() { downloadHandler = null; uploadHandler = null; }
     }
 }
