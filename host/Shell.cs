@@ -157,7 +157,7 @@ namespace WundtsLab.Host
         private static string Place(Transform t)
         {
             Vector2 size = ((RectTransform)t).sizeDelta;
-            float turn = (t.localRotation.z % 360 + 360) % 360;
+            float turn = (t.localRotation.eulerAngles.z % 360 + 360) % 360;
             return (t.localPosition.x != 0 || t.localPosition.y != 0 ? " [lugar " + (Vector2)t.localPosition + "]" : "")
                 + (size.x != 100 || size.y != 100 ? " [tamaño " + size + "]" : "")
                 + (turn != 0 ? " [giro " + turn.ToString("0.##", CultureInfo.InvariantCulture) + "°]" : "")

@@ -65,7 +65,7 @@ public class KeyBoard : MonoBehaviour {
 
     public void enterPressed()
     {
-        indexPlaceString++;
+        indexPlaceString = Math.Min(indexPlaceString + 1, inputs.Count - 1);
     }
 
     public void changeAbc123()
@@ -82,6 +82,10 @@ public class KeyBoard : MonoBehaviour {
         {
             numBlock.SetActive(false);
             abcBlock.SetActive(true);
+            for (int i = 0; i < inputs.Count; i++)
+            {
+                inputs[i].contentType = InputField.ContentType.Standard;
+            }
         }
     }
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace WundtsLab.Tests
@@ -27,6 +29,19 @@ namespace WundtsLab.Tests
             Assert.True(olg.compararCadenaCompleta("321", "123"));
             Assert.False(olg.compararCadenaCompleta("124", "123"));
             Assert.False(olg.compararCadenaCompleta("112", "123"));
+        }
+
+        [Fact]
+        public void ANoticeTintsItsBackgroundAndLeavesItsIcon()
+        {
+            NotifyElement notice = new GameObject("notify").AddComponent<NotifyElement>();
+            notice.notifyText = notice.gameObject.AddComponent<Text>();
+            notice.go = notice.close = notice.gameObject.AddComponent<Button>();
+            notice.notifyIcon = new GameObject("icon").AddComponent<Image>();
+            notice.notifyBackground = new GameObject("background").AddComponent<Image>();
+            notice.newNotifyElement("Aviso", true, true, null, new Color32(10, 20, 30, 255), 1, "https://wlab.example");
+            Assert.Equal(new Color32(10, 20, 30, 255).ToString(), ((Color32)notice.notifyBackground.color).ToString());
+            Assert.Equal(Color.white, notice.notifyIcon.color);
         }
     }
 }

@@ -48,6 +48,8 @@ namespace WundtsLab.Tests
         {
             Lab.Menu();
             Lab.Run("click MainMenu.showInfoColorVision", "click TestInfo.showGroupCodePanel");
+            Lab.Run("type TestInfo.inputGroupCode CV2099", "key Return"); // Enter in the code's panel starts nothing before the code is checked
+            Assert.True(Lab.Live<TestInfo>().groupCodePanel.activeSelf);
             foreach (string bad in new[] { "NOEXISTE", "CV2020", "ST2099" })
             {
                 var shown = Lab.Run("type TestInfo.inputGroupCode " + bad, "click TestInfo.saveGroupCode");
@@ -61,7 +63,7 @@ namespace WundtsLab.Tests
             Assert.Equal("CV2099", SessionToken.teacher);
             Assert.Contains("generalInformer(Clone)/groupCode: [botón inactivo]", Lab.Run("wait 1.5"));
             Assert.False(Lab.Live<TestInfo>().groupCodePanel.activeSelf);
-            Lab.Run("click TestInfo.startTest");
+            Lab.Run("key Return");
             Assert.NotNull(Shell.Find("ColorVision"));
         }
 

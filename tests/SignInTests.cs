@@ -31,6 +31,9 @@ namespace WundtsLab.Tests
             var user = sql.selectFrom("usuario").Single();
             Assert.Equal(new[] { "ana.perez@lab.example", "Ana María", "Pérez Gómez" }, user.Take(3));
             Assert.NotEqual("Clave2024", user[3]);
+            // The key is this installation's own, kept apart from the program and its database
+            string key = File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Sample Lab", "clave"));
+            Assert.Equal("Clave2024", sql.DecryptString(key, user[3]));
             Assert.Contains("Login/seleccionLicencia/numero_licencia: \"Obteniendo información. Por favor espere...\"", Lab.Run("show"));
 
             var card = Lab.Run("wait 30");

@@ -131,6 +131,7 @@ public class MainMenu : MonoBehaviour
                 newPopUp.GetComponent<PopUp>().newPopUp("El usuario no existe");
             }
         }
+        www.Dispose();
     }
     IEnumerator getSeriales()
     {
@@ -192,7 +193,7 @@ public class MainMenu : MonoBehaviour
         {
             if (www.text.Contains("1_ROW_FOUND"))
             {
-                String[] textToProcess = www.text.Split(',');
+                String[] textToProcess = www.text.Split(new char[] { ',' }, 4);
                 String posLink = textToProcess[1];
                 String fecha = textToProcess[2];
                 String texto = textToProcess[3];

@@ -30,8 +30,18 @@ namespace LitJson
     {
         public static JsonData ToObject(string json)
         {
-            using (JsonDocument doc = JsonDocument.Parse(json))
-                return new JsonData(doc.RootElement.Clone());
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(json))
+                    return new JsonData(doc.RootElement.Clone());
+            }
+            catch (System.Text.Json.JsonException e) { throw new JsonException(e.Message, e); }
         }
+    }
+
+    /// <summary>What LitJson throws for a text that is not JSON.</summary>
+    public class JsonException : System.Exception
+    {
+        public JsonException(string message, System.Exception inner) : base(message, inner) { }
     }
 }

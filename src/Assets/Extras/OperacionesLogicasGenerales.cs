@@ -41,6 +41,10 @@ public class OperacionesLogicasGenerales : MonoBehaviour
     /*Funcion que compara dos cadenas de caracteres, si estos son iguales, en lugar o no pero en cantidad y no se repiten.*/
     public bool compararCadenaCompleta(string cadena1, string cadena2)
     {
+        if (cadena1.Length != cadena2.Length)
+        {
+            return false;
+        }
         for (int i = 0; i < cadena1.Length; i++)
         {
             if (!cadena2.Contains(cadena1[i].ToString()))

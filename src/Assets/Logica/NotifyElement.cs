@@ -27,7 +27,7 @@ public class NotifyElement : MonoBehaviour
 
         if(!backGroundColor.Equals(null))
         {
-            notifyIcon.color = backGroundColor;
+            notifyBackground.color = backGroundColor;
         }
 
         this.goAction = goAction;

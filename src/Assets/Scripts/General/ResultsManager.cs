@@ -55,7 +55,7 @@ public class ResultsManager : MonoBehaviour
         body["headers"] = headers;
         body["results"] = results;
 
-        sqlObj.insertOn("queue_request", new string[] { (string)body["cod_uniq_group_res"], urlResults, JsonSerializer.Serialize(body), "NO", SessionToken.teacher });
+        sqlObj.insertOn("queue_request", new string[] { (string)body["cod_uniq_group_res"], urlResults, JsonSerializer.Serialize(body), "NO", grupo });
     }
 
     //Sube cada resultado en cola; solo se marca subido cuando el servidor lo acepta
@@ -81,6 +81,7 @@ public class ResultsManager : MonoBehaviour
             {
                 print(www.error);
             }
+            www.Dispose();
         }
     }
 

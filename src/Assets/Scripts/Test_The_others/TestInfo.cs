@@ -95,23 +95,29 @@ public class TestInfo : MonoBehaviour
             Invoke("hideErrorIconPanel", 2f);
             print(www.error);
         }
+        www.Dispose();
     }
 
     void Processjson(string jsonString)
     {
-        JsonData jsonvale = JsonMapper.ToObject(jsonString);
+        JsonData jsonvale;
         string resultGoupCode = "";
         string dateGroupCode = "";
         string testGroupCode = "";
 
         try
         {
+            jsonvale = JsonMapper.ToObject(jsonString);
             resultGoupCode = jsonvale["result"].ToString();
             dateGroupCode = jsonvale["date"].ToString();
             testGroupCode = jsonvale["test"].ToString();
 
         }
         catch (KeyNotFoundException)
+        {
+
+        }
+        catch (JsonException)
         {
 
         }
@@ -180,7 +186,8 @@ public class TestInfo : MonoBehaviour
     
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Return))
+        //Con el panel del código de grupo abierto, Enter no inicia la prueba antes de validar el código
+        if (Input.GetKeyDown(KeyCode.Return) && !groupCodePanel.activeSelf)
         {
             startTest();
         }

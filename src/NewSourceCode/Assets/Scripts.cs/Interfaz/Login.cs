@@ -1,6 +1,8 @@
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -44,7 +46,9 @@ public class Login : MonoBehaviour
     //Esta variable es para saber si hubo internet.
     public bool internetAcces;
 
-    private string key = "WundtsLab-SampleLabs-Clave-32B!!";
+    //La clave que cifra la contraseña local no va en el programa: es propia de cada instalación
+    //y se guarda en los datos locales del usuario, aparte de la base de datos
+    private string key = claveLocal();
 
     //Credenciales ingresadas, tienen login y password, solo recupere y acondicione el login
     //versión de 2020
@@ -74,6 +78,20 @@ public class Login : MonoBehaviour
     void Start()
     {
         executeFirstInstace();
+    }
+
+    //Lee la clave de esta instalación; la primera vez la genera al azar (32 caracteres, AES-256)
+    private static string claveLocal()
+    {
+        string archivo = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Sample Lab", "clave");
+        if (!File.Exists(archivo))
+        {
+            byte[] azar = new byte[24];
+            RandomNumberGenerator.Create().GetBytes(azar);
+            Directory.CreateDirectory(Path.GetDirectoryName(archivo));
+            File.WriteAllText(archivo, System.Convert.ToBase64String(azar));
+        }
+        return File.ReadAllText(archivo);
     }
 
     /// <summary>
@@ -240,6 +258,8 @@ public class Login : MonoBehaviour
         if (www.error != null)
         {
             print(www.error.ToString());
+            GameObject tempP = Instantiate(popUp, GameObject.FindWithTag("TestParent").transform);
+            tempP.GetComponent<PopUp>().newPopUp("No se pudo conectar con el servidor. Intente nuevamente.");
         }
         else//Si no hay error
         {
@@ -273,6 +293,7 @@ public class Login : MonoBehaviour
                 tempP.GetComponent<PopUp>().newPopUp("El usuario no existe. Intente nuevamente.");
             }
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -313,6 +334,8 @@ public class Login : MonoBehaviour
         if (www.error != null)
         {
             print(www.error.ToString());
+            GameObject tempP = Instantiate(popUp, GameObject.FindWithTag("TestParent").transform);
+            tempP.GetComponent<PopUp>().newPopUp("No se pudo conectar con el servidor. Intente nuevamente.");
         }
         else//Si no hay error
         {
@@ -349,6 +372,7 @@ public class Login : MonoBehaviour
                 sqlObj.freeQuery("delete from usuario");
             }
         }
+        www.Dispose();
     }
 
 
