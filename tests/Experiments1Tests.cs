@@ -37,7 +37,7 @@ namespace WundtsLab.Tests
             return answers.Last() ? right : wrong;
         }
 
-        /// <summary>The results table: one row per answered trial (the extra last one has none), red where the answer was wrong.</summary>
+        /// <summary>The results table: one row per answered trial (Müller-Lyer shows an extra last one that has none), red where the answer was wrong.</summary>
         private List<string> Rows(int count = 20)
         {
             List<(string cells, bool red)> rows = Lab.Rows();
@@ -50,7 +50,7 @@ namespace WundtsLab.Tests
         public void AttentionalBlink()
         {
             AttentionalBlink ab = Lab.Open<AttentionalBlink>("showInfoAttentionalBlink");
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run(i % 2 == 0 ? "click AttentionalBlink.continuarButton" : "key Space", "wait 5.1");
                 string path = Get(ab, "stimulConstruct");
@@ -68,7 +68,7 @@ namespace WundtsLab.Tests
         public void ChangeDetection()
         {
             ChangeDetection cd = Lab.Open<ChangeDetection>("showInfoChangeDetection");
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("key Space", "wait 2");
                 bool diferente = (bool)Lab.Get(cd, "diferente");
@@ -83,7 +83,7 @@ namespace WundtsLab.Tests
         public void SimonEffect()
         {
             SimonEffect se = Lab.Open<SimonEffect>("showInfoSimonEffect");
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("click SimonEffect.continuar");
                 Until(() => se.redButton.interactable);
@@ -99,7 +99,7 @@ namespace WundtsLab.Tests
         public void SpatialCueingAndItsPause()
         {
             SpatialCueing sc = Lab.Open<SpatialCueing>("showInfoSpatialCueing");
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("key Space");
                 bool early = Answer(false, true);
@@ -124,7 +124,7 @@ namespace WundtsLab.Tests
         {
             StroopEffect st = Lab.Open<StroopEffect>("showInfoStroopEffect");
             string[] keys = { "key C", "key M", "key B" }, colores = { "ROJO", "AZUL", "VERDE" }, rgb = { "255, 0, 0", "0, 0, 255", "0, 255, 0" };
-            for (int i = 0; i <= 60; i++)
+            for (int i = 0; i < 60; i++)
             {
                 Lab.Run("key Space", i == 21 || i == 41 ? "wait 3" : "wait 0.1");
                 // Words are answered by the word, colour sections by the colour the word is drawn in
@@ -143,7 +143,7 @@ namespace WundtsLab.Tests
         {
             ApparentMotion am = Lab.Open<ApparentMotion>("showInfoApparentMotion");
             List<string> left = new List<string>();
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run(i % 2 == 0 ? "key Space" : "click ApparentMotion.continuar");
                 for (int n = 0; n < i % 4; n++) Lab.Run(i % 3 == 0 ? "key Minus" : "key Plus", "wait 0.5");
@@ -152,7 +152,7 @@ namespace WundtsLab.Tests
                 answers.Add(true);
             }
             Lab.Run("key Space");
-            Assert.Equal(left.Take(20), Rows());
+            Assert.Equal(left, Rows());
         }
 
         [Fact]
@@ -160,7 +160,7 @@ namespace WundtsLab.Tests
         {
             GarnerInterference gi = Lab.Open<GarnerInterference>("showInfoGarnerInterference");
             List<string> colors = new List<string>();
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 colors.Add(((Color32)gi.stimuli.color).ToString());
                 bool oscuro = Get(gi, "respuestaCorrecta") == "OSCURO";
@@ -191,7 +191,7 @@ namespace WundtsLab.Tests
         public void SignalDetection()
         {
             SignalDetection sd = Lab.Open<SignalDetection>("showInfSignalDetection");
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run(i % 2 == 0 ? "key Space" : "click SignalDetection.continuar");
                 bool patron = sd.renderer.sprite.name.StartsWith("patrón");
@@ -206,7 +206,7 @@ namespace WundtsLab.Tests
         public void VisualSearchWithoutTwoDimensionalPhysics()
         {
             VisualSearch vs = Lab.Open<VisualSearch>("showInfoVisualSearch");
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("key Space", "wait 1.1");
                 List<string> shapes = Engine.Tree(vs.renderer.gameObject).Skip(1).Select(g => g.GetComponent<Image>().sprite.name).ToList();
@@ -224,7 +224,7 @@ namespace WundtsLab.Tests
         {
             MetacontrastMasking mm = Lab.Open<MetacontrastMasking>("showInfoMetacontrastMasking");
             string[] keys = { "key G", "key B", "key H", "key N" }, clicks = { "leftUpPressed", "leftDownPressed", "rightUpPressed", "rightDownPressed" };
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("key Space", "wait 1");
                 Assert.Equal(new[] { false, false, false, false, true, true, true, true }, mm.testComponents.Select(c => c.gameObject.activeSelf));

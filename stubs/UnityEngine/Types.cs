@@ -73,8 +73,13 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, Return, Escape, Tab, KeypadEnter, Minus, Plus, UpArrow, DownArrow, LeftArrow, RightArrow,
+        None, Space, Return, Escape, Tab, KeypadEnter, Minus, Plus, Equals, KeypadPlus, UpArrow, DownArrow, LeftArrow, RightArrow,
         B, C, G, H, M, N, P, R
+    }
+
+    public static class Time
+    {
+        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Input

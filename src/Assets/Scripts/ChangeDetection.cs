@@ -73,6 +73,7 @@ public class ChangeDetection : MonoBehaviour {
 				}
 
 				score.Add (cdScore);
+				if (indice == REPETICIONES) { indice++; continuar (); return; }
 
 			}
 
@@ -83,7 +84,7 @@ public class ChangeDetection : MonoBehaviour {
 			List<Sprite> misImagenes = new List<Sprite>();
 
 			bool ponerDistractor = UnityEngine.Random.value > 0.5f;
-			int variableRandomImagenes = UnityEngine.Random.Range (1, 20);
+			int variableRandomImagenes = UnityEngine.Random.Range (1, 21);
 			bool diferenciasparalas = UnityEngine.Random.value > 0.5f;
 
 			if (ponerDistractor) {

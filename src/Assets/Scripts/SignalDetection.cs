@@ -71,6 +71,7 @@ public class SignalDetection : MonoBehaviour
                 sdScore.RespuestaCorrecta = respuestaCorrecta;
                
                 score.Add(sdScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
 
             renderer.color = new Color32(255, 255, 255, 255);

@@ -26,6 +26,7 @@ public class SimonEffect : MonoBehaviour {
 
     //Experiment
     private double tiempo;
+    private float inicio;
     private int indice;
     private String respuestaUsuario;
     private String respuestaCorrecta;
@@ -63,6 +64,7 @@ public class SimonEffect : MonoBehaviour {
                 seScore.setRespuestaCorrecta(respuestaCorrecta);
                 seScore.setTiempo(tiempo);
                 score.Add(seScore);//Guarda el resultado de la iteración!
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
             indice++;
         }else{
@@ -106,6 +108,7 @@ public class SimonEffect : MonoBehaviour {
     private void disparadorIteracion() {
         blockButtonsForTest(false);
         tiempo = 0;
+        inicio = Time.time;
         InvokeRepeating("increaseTime", 0f, .01f);
         Boolean IzqDer = UnityEngine.Random.value > .5f;
         int distancia = UnityEngine.Random.Range(120, 200);
@@ -135,7 +138,7 @@ public class SimonEffect : MonoBehaviour {
     }
 
     private void increaseTime() {
-        tiempo += .01f;
+        tiempo = Time.time - inicio;
         info.text = tiempo.ToString();
     }
 

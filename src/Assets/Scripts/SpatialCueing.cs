@@ -30,6 +30,7 @@ public class SpatialCueing : MonoBehaviour
 
     //Experiment
     private double tiempo;
+    private float inicio;
 
     private int indice;
     private String tiempoRespuesta;
@@ -87,6 +88,7 @@ public class SpatialCueing : MonoBehaviour
                 scScore.EnTiempo = true;
                 scScore.EnTiempo &=   tiempo > 0 ;
                 score.Add(scScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
             indice++;
             
@@ -145,6 +147,7 @@ public class SpatialCueing : MonoBehaviour
     }
 
     private void setRealStimuli() {
+        inicio = Time.time;
         InvokeRepeating("increaseTime", 0f, .01f);
         izquierdaS = UnityEngine.Random.value > .5f;
         stimuli.transform.localPosition = new Vector2(300, 0);
@@ -155,7 +158,7 @@ public class SpatialCueing : MonoBehaviour
     }
 
     private void increaseTime() {
-        tiempo += .01f;
+        tiempo = Time.time - inicio;
         info.text = tiempo.ToString();
     }
 

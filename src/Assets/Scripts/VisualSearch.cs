@@ -95,6 +95,7 @@ public class VisualSearch : MonoBehaviour
                 }
                 this.vsScore.PresenciaColision = presence;
                 score.Add(this.vsScore);
+                if (this.indice == REPETICIONES) { this.indice++; this.continuar(); return; }
             }
 
             //Aqui creamos el estimulo si se genera el estimulo :3

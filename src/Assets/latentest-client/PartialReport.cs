@@ -208,7 +208,7 @@ public class PartialReport : MonoBehaviour
 		{
 			if (Input.GetKeyDown(KeyCode.P))
 			{
-				if (playTutorialButton.interactable)
+				if (playTutorialButton.interactable && playTutorialButton.gameObject.activeSelf)
 					playTutorial();
 			}
 			if (Input.GetKeyDown(KeyCode.Space))

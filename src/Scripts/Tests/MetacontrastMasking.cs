@@ -88,6 +88,7 @@ public class MetacontrastMasking : MonoBehaviour
                 mmScore.RespuestaCorrecta = respuestaCorrecta;
                 mmScore.Enmascarado = masking;
                 score.Add(mmScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
 
             for (int i = 4; i < testComponents.Count; i++)

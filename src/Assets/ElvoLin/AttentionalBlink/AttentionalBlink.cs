@@ -74,7 +74,7 @@ public class AttentionalBlink : MonoBehaviour{
     }
 
     public void continuarButton() {
-        if (indice <= REPETICIONES)
+        if (indice < REPETICIONES)
         {
             blockButtonsForTest(true);
             InvokeRepeating("showLetter", 0.5f, 0.3f);
@@ -90,6 +90,8 @@ public class AttentionalBlink : MonoBehaviour{
             }
         }
         else{
+            validarRespuesta();
+            score.Add(atScore);
             continueButton.interactable = false;
             print("Terminamos!");
             print("");

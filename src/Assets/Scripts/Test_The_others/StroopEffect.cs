@@ -141,6 +141,7 @@ public class StroopEffect : MonoBehaviour
                 seScore.Correcto |= respuestaUsuario.Equals(respuestaCorrecta);
 
                 score.Add(seScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
 
             }
 

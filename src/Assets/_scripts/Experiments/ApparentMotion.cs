@@ -78,6 +78,7 @@ public class ApparentMotion : MonoBehaviour
                 amScore.Radio = radioFin;
                 amScore.Velocidad = velocidadFin;
                 score.Add(amScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
             indice++;
         } 
@@ -155,7 +156,7 @@ public class ApparentMotion : MonoBehaviour
             {
                 continuar();
             }
-            if (Input.GetKeyDown(KeyCode.Plus) && plusButton.interactable)
+            if ((Input.GetKeyDown(KeyCode.Plus) || Input.GetKeyDown(KeyCode.Equals) || Input.GetKeyDown(KeyCode.KeypadPlus)) && plusButton.interactable)
             {
                 increaseButton();
             }

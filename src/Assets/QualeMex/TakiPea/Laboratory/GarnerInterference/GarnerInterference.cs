@@ -75,6 +75,7 @@ public class GarnerInterference : MonoBehaviour
                 gIScore.RespuestaCorrecta = respuestaCorrecta;
                 gIScore.TonoColor = gamas[lastColor].ToString().Trim();
                 score.Add(gIScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
 
             lastColor = olg.getRandomNoRepeat(0, gamas.Count, lastColor);
