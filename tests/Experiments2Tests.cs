@@ -269,7 +269,7 @@ namespace WundtsLab.Tests
         {
             var e = Lab.Open<LinkWordDemostration>("showInfoLinkWordDemostration");
             var users = Study(e, 20, (i, c) => (i % 3 == 1 ? "perro" : c.ToLower(), i % 3 == 1 ? "PERRO" : c));
-            var rows = Rows(Enumerable.Repeat(true, 20).ToList());
+            var rows = Rows(Enumerable.Range(0, 20).Select(i => i % 3 != 1).ToList());
             Assert.Equal(users, rows.Select(r => r[1]));
             Assert.All(rows, r => Assert.Contains("\\n", r[3])); // the sample's line breaks, escaped: one row a line
         }
@@ -279,14 +279,14 @@ namespace WundtsLab.Tests
         {
             var e = Lab.Open<MentalRotation>("showInfoMentalRotation");
             var right = new List<bool>();
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Assert.Contains(Lab.Run("key Space"), l => l.Contains("/renderer2: [imagen imagenesDisponibles["));
                 right.Add(i % 3 != 1);
                 Lab.Run((bool)G(e, "diferente") == (i % 3 != 1) ? "key M" : "key C");
             }
-            Lab.Run("key Space");
-            Rows(right.Take(20).ToList());
+            Assert.Contains("experimentScores(Clone)/resumen: \"Respuestas correctas: " + right.Count(r => r) + " de 20\"", Lab.Run("key Space"));
+            Rows(right);
         }
     }
 }

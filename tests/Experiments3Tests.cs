@@ -67,12 +67,12 @@ namespace WundtsLab.Tests
         {
             var x = Lab.Open<LexicalDecision>("showInfoLexicalDecision");
             var right = new List<bool>();
-            for (int i = 0; i < 21; i++)
+            for (int i = 0; i < 20; i++)
             {
                 right.Add(i % 3 != 2);
                 Lab.Run((G(x, "respuestaCorrecta") == "ES PALABRA") == right[i] ? "key C" : "key M");
             }
-            Check(right.Take(20).ToList()); // the 21st trial is shown but not recorded (indice <= REPETICIONES)
+            Check(right);
         }
 
         [Fact]
@@ -95,6 +95,10 @@ namespace WundtsLab.Tests
         [Fact]
         public void AbsoluteIdentificationNineTones()
         {
+            using var services = new Services();
+            string stored = System.IO.Path.Combine(Services.Data, "results.jsonl");
+            System.Func<int> uploads = () => System.IO.File.Exists(stored) ? System.IO.File.ReadLines(stored).Count(l => l.Contains("\"wl_res_absolute_ide_wr\"")) : 0;
+            int before = uploads();
             var x = Lab.Open<AbsoluteIdentification>("showInfoAbsoluteIdentification");
             Assert.Contains("* Sonido: voces[8]", Lab.Run("click AbsoluteIdentification.tone9Pressed"));
             Lab.Run("key Space");
@@ -107,6 +111,8 @@ namespace WundtsLab.Tests
                 Lab.Run("click AbsoluteIdentification.tone" + (right[i] ? tone : tone % 9 + 1) + "Pressed", "key Space");
             }
             Check(right);
+            Lab.Run("wait 1");
+            Assert.Equal(before + 1, uploads()); // one upload, when the results are built
         }
 
         [Fact]
@@ -156,7 +162,7 @@ namespace WundtsLab.Tests
             Lab.Open<RiskyDecisions>("showInfoRiskyDecision");
             for (int i = 0; i < 12; i++) Lab.Run(i % 3 == 0 ? "key M" : "key C");
             Check(Enumerable.Repeat(true, 12).ToList());
-            Assert.Equal(Enumerable.Range(0, 12).Select(i => i + 1 + (i % 3 == 0 ? " | NO" : " | SI")), Cells());
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => i + 1 + (i % 3 == 0 ? " | B" : " | A")), Cells());
         }
 
         [Fact]
@@ -199,9 +205,9 @@ namespace WundtsLab.Tests
         {
             Lab.Open<VisualAcuity>("showInfoVisualAcuity");
             Assert.Equal("Visual Acuity", SessionToken.experiment);
-            Arrows("visualAcuity(Clone)/stimuli", new[] { "RightArrow", "UpArrow", "LeftArrow", "DownArrow" }, "wrwww" + "rrrrrrr");
+            Arrows("visualAcuity(Clone)/stimuli", new[] { "RightArrow", "UpArrow", "LeftArrow", "DownArrow" }, "wrrwww" + "rrrrrrr");
             Check(new List<bool> { true, true });
-            Assert.Equal(new[] { "Izquierdo | 60 | 3", "Derecho | 10 | 0" }, Cells());
+            Assert.Equal(new[] { "Izquierdo | 60 | 3", "Derecho | 10 | 0" }, Cells()); // the left eye saw 60 and missed 50
         }
 
         [Fact]
@@ -209,9 +215,12 @@ namespace WundtsLab.Tests
         {
             Lab.Open<LightSensitivity>("showInfoLightSensitivity");
             Assert.Equal("Light Sensitivity", SessionToken.experiment);
-            Arrows("lightSensitivity(Clone)/stimuli", new[] { "DownArrow", "RightArrow", "UpArrow", "LeftArrow" }, "rwwrrrr" + "r" + "www");
+            string[] keys = { "DownArrow", "RightArrow", "UpArrow", "LeftArrow" };
+            Arrows("lightSensitivity(Clone)/stimuli", keys, "rrwww"); // the left eye sees 205, then misses 155 three times
+            Assert.Matches(@"\[color RGBA\(94, 94, 94, 255\)\] \[letra 30\]", Lab.Shown("lightSensitivity(Clone)/stimuli")); // the right eye starts afresh, smaller
+            Arrows("lightSensitivity(Clone)/stimuli", keys, "rwwrrrr" + "r");
             Check(new List<bool> { true, true });
-            Assert.Equal(new[] { "Izquierdo | 55% | 0", "Derecho | 205% | 3" }, Cells());
+            Assert.Equal(new[] { "Izquierdo | 205% | 3", "Derecho | 55% | 0" }, Cells());
         }
 
         [Fact]

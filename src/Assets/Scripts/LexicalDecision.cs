@@ -78,6 +78,7 @@ public class LexicalDecision : MonoBehaviour
                 gIScore.RespuestaCorrecta = respuestaCorrecta;
                 gIScore.Muestra = muestra;
                 score.Add(gIScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
 
             lastNumber = olg.getRandomNoRepeat(0, words.Count, lastNumber);

@@ -64,6 +64,8 @@ public class VisualAcuity : MonoBehaviour {
 			fails++;
 			if(fails >= 3)
 			{
+				//Se guarda el ultimo tamaño que si detecto
+				if(counterTest > 0) stimuliSize += 10;
 				newPhase();
 			}
 		}

@@ -86,7 +86,7 @@ public class WordSuperiority : MonoBehaviour
 
     public void continuar()
     {
-        if (this.listaOpciones[this.opcionestimulo].Contains(this.responses.text))
+        if (this.responses.text.Length == 1 && this.listaOpciones[this.opcionestimulo].Contains(this.responses.text))
         {
             this.permiso = true;
         }

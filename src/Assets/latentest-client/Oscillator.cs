@@ -141,7 +141,6 @@ public class Oscillator : MonoBehaviour
             {
                 generatePhaseResults();
                 StartCoroutine(configuracionPrueba(fase += 1));
-                Invoke("enableElementsDuringTest", 2);
                 return;
             }
             else
@@ -200,7 +199,6 @@ public class Oscillator : MonoBehaviour
                 {
                     generatePhaseResults();
                     StartCoroutine(configuracionPrueba(fase += 1));
-                    Invoke("enableElementsDuringTest", 2);
                     return;
                 }
                 else

@@ -165,6 +165,11 @@ public class CategoricalPerception_Discrimination : MonoBehaviour{
             Invoke("playGa", 1f);
         }
 
+        Invoke("enableButtons", 1f);
+    }
+
+    //Se responde despues de escuchar el segundo sonido
+    private void enableButtons(){
         mismoButton.interactable = true;
         diferenteButton.interactable = true;
     }

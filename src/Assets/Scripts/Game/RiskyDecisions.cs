@@ -211,12 +211,12 @@ public class RiskyDecisions : MonoBehaviour
 
     public void yesButtonPressed()
     {
-        respuestaUsuario = "SI";
+        respuestaUsuario = "A";
         continuar();
     }
     public void noButtonPressed()
     {
-        respuestaUsuario = "NO";
+        respuestaUsuario = "B";
         continuar();
     }
 

@@ -85,6 +85,7 @@ public class MentalRotation : MonoBehaviour
                     cdScore.setCorrecto(false);
                 }
                 score.Add(cdScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
             diferente = false;
             CancelInvoke();

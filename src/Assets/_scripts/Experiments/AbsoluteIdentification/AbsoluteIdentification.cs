@@ -64,7 +64,6 @@ public class AbsoluteIdentification : MonoBehaviour
 
     public void continuar() 
     {
-        doPost();
         indexText.text = (indice + 1).ToString() + "/" + REPETICIONES;
 
         blockButtonsForTest(true);
@@ -383,6 +382,7 @@ public class AbsoluteIdentification : MonoBehaviour
             Debug.Log(www.error);
             Debug.Log(www.downloadHandler.text);
         }
+        www.Dispose();
     }
 }
 

@@ -76,7 +76,11 @@ public class LightSensitivity : MonoBehaviour
             fails++;
             if (fails >= 3)
             {
+                //Se guarda la ultima opacidad que si detecto
+                if (corrects > 0) stimuliOpacity += 50;
                 newPhase();
+                stimuli.fontSize = stimuliSize;
+                stimuli.color = new Color32(94, 94, 94, stimuliOpacity);
             }
         }
 

@@ -137,7 +137,7 @@ public class LinkWordDemostration : MonoBehaviour
                     temp[1] = score[i].RespuestaUsuario.ToUpper();
                     temp[2] = score[i].RespuestaCorrecta;
                     temp[3] = score[i].EstimuloOriginal;
-                    temp[4] = "True";
+                    temp[4] = temp[1].Equals(temp[2]).ToString();
                     renderScore.Add(temp);
                 }
                 renderHeader.Add("Índice");
