@@ -37,7 +37,7 @@ namespace WundtsLab.Tests
             return answers.Last() ? right : wrong;
         }
 
-        /// <summary>The results table: one row per answered trial (Müller-Lyer shows an extra last one that has none), red where the answer was wrong.</summary>
+        /// <summary>The results table: one row per answered trial, red where the answer was wrong.</summary>
         private List<string> Rows(int count = 20)
         {
             List<(string cells, bool red)> rows = Lab.Rows();
@@ -175,7 +175,7 @@ namespace WundtsLab.Tests
         {
             Muller_LyerIllusion ml = Lab.Open<Muller_LyerIllusion>("showInfoMuller_LyerIllusion");
             float Length(string side) { return float.Parse(Lab.Shown("muller_LyerIllusion(Clone)/" + side).Split(", ")[1].TrimEnd(')', ']'), System.Globalization.CultureInfo.InvariantCulture); }
-            for (int i = 0; i <= 20; i++)
+            for (int i = 0; i < 20; i++)
             {
                 Lab.Run("key Space");
                 bool izquierdo = Length("leftStimuli") > Length("rightStimuli");

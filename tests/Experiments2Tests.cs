@@ -186,7 +186,7 @@ namespace WundtsLab.Tests
         {
             var e = Lab.Open<EncodingSpecificity>("showInfoEncodingSpecificity");
             var users = Study(e, 44, (i, c) => Gap(c, new[] { c.Substring(1, 2), "xy", "" }[i % 3]));
-            Assert.Equal(users, Rows(Enumerable.Repeat(true, 44).ToList()).Select(r => r[1]));
+            Assert.Equal(users, Rows(Enumerable.Range(0, 44).Select(i => i % 3 == 0).ToList()).Select(r => r[1]));
         }
 
         [Fact]

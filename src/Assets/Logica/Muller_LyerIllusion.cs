@@ -73,6 +73,7 @@ public class Muller_LyerIllusion : MonoBehaviour
                 mliScore.RespuestaCorrecta = respuestaCorrecta;
                 mliScore.Formaestimulos = formaestimulos;
                 score.Add(mliScore);
+                if (indice == REPETICIONES) { indice++; continuar(); return; }
             }
 
 

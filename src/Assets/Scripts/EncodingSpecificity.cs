@@ -181,7 +181,7 @@ public class EncodingSpecificity : MonoBehaviour
                     values[1] = score[z].RespuestaUsuario.ToUpper();
                     values[2] = score[z].RespuestaCorrecta;
                     values[3] = score[z].EstimuloOriginal;
-                    values[4] = "True";
+                    values[4] = values[1].Equals(values[2]).ToString();
                     renderScore.Add(values);
                 }
 
