@@ -40,17 +40,16 @@ namespace WundtsLab.Host
         /// <summary>"Script.field" (or "field") -> length of a list or array field.</summary>
         public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
         {
-            // Experiments, part 1: attention, perception, sensory memory
+            // Attention, perception, sensory memory
             ["MetacontrastMasking.testComponents"] = 8, ["PartialReport.testTones"] = 3,
 
-            // Experiments, part 2: short-term, working memory, memory process, metamemory, imagery
+            // Short-term, working memory, memory process, metamemory, imagery
             ["PositionError.numeros"] = 9, ["SerialPosition.numeros"] = 9, ["VonRestorffEffect.numeros"] = 9,
             ["IrrelevantSpeechEffect.voces"] = 3, ["MentalRotation.imagenesDisponibles"] = 36,
 
-            // Experiments, part 3: speech and language, concepts, judgement, visual sensation, audiometer
+            // Speech and language, concepts, judgement, visual sensation, audiometer
             ["CategoricalPerception_Identification.voces"] = 2, ["CategoricalPerception_Discrimination.voces"] = 2,
             ["AbsoluteIdentification.voces"] = 9, ["ColorVision.imagenesColorVision"] = 6, ["Oscillator.tools"] = 8,
-
         };
 
         /// <summary>GameObject fields that start inactive, as in the scene.</summary>
@@ -70,29 +69,17 @@ namespace WundtsLab.Host
         /// <summary>"Script.field" -> names of a list's elements (so its length) or of a GameObject's children, as in the scene.</summary>
         public static readonly Dictionary<string, string> Names = new Dictionary<string, string>
         {
-            // Experiments, part 1
             ["ChangeDetection.imagenesDisponibles"] = "distractor," + Series("{0}", 1, 21) + "," + Series("{0} cambiada", 2, 20),
             ["SignalDetection.listaDeestimulos"] = Series("ruido {0}", 0, 8) + "," + Series("patrón {0}", 8, 15) + "," + Series("patrón marcado {0}", 15, 21),
             ["SpatialCueing.faces"] = "rostro pasivo,rostro activo", ["SquareCircle.shapes"] = "cuadrado,círculo",
             ["Muller_LyerIllusion.leftStimuli"] = "punta superior,punta inferior", ["Muller_LyerIllusion.rightStimuli"] = "punta superior,punta inferior",
             ["ModalityEffect.numeros"] = Digits, ["SuffixEffect.numeros"] = Digits, ["PartialReport.tonos"] = "tono grave,tono medio,tono agudo",
-
-            // Experiments, part 2
-
-            // Experiments, part 3
-
         };
 
         /// <summary>Prefab name -> extra components on its root.</summary>
         public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
         {
-            // Experiments, part 1
             ["squareCircle"] = new[] { typeof(BoxCollider2D), typeof(CircleCollider2D) },
-
-            // Experiments, part 2
-
-            // Experiments, part 3
-
         };
 
         private const string Digits = "uno,dos,tres,cuatro,cinco,seis,siete,ocho,nueve";
