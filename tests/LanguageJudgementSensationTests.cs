@@ -9,7 +9,6 @@ namespace WundtsLab.Tests
     /// <summary>Speech and language, concepts, judgement, visual sensation and the audiometer: each run from its card through every trial to its results table.</summary>
     public class LanguageJudgementSensationTests
     {
-
         private static string FieldText(object script, string field) { return Lab.Get(script, field)?.ToString(); }
 
         /// <summary>One row per answer, red exactly where the answer was wrong.</summary>

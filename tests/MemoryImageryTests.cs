@@ -12,7 +12,6 @@ namespace WundtsLab.Tests
     {
         private static readonly string[] Block = { "firstButtonPressed", "secondButtonPressed", "thirdButtonPressed", "fourthButtonPressed", "fivethButtonPressed", "sixthButtonPressed", "seventhButtonPressed", "eightButtonPressed", "ninethButonPressed" };
 
-
         private static object Field(object e, string f) { return Lab.Get(e, f); }
         private static string FieldText(object e, string f) { return (string)Lab.Get(e, f); }
         private static bool On(object e, string button) { return ((Button)Field(e, button)).interactable; }

@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's UI: the widgets' state only (a person sees it through the host's `show`).
-using System.Collections.Generic;
+using System;
 
 namespace UnityEngine.UI
 {
@@ -32,7 +32,7 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         private float v;
-        public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
+        public float value { get { return v; } set { v = Math.Clamp(value, 0f, 1f); } }
     }
 
     public class InputField : Selectable
@@ -45,10 +45,5 @@ namespace UnityEngine.UI
 
         public bool isFocused { get { return focused == this; } }
         public void Select() { focused = this; }
-    }
-
-    internal static class Mathf
-    {
-        public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
     }
 }
