@@ -10,19 +10,20 @@ namespace WundtsLab.Tests
         [Fact]
         public void TablesTakeRowsThatCanBeQueriedUpdatedAndDeleted()
         {
-            sql.freeQuery("delete from license");
-            sql.insertOn("license", new[] { "SERIAL-1", "FULL", "2030-01-01", "2026-01-01" });
-            sql.insertOn("license", new[] { "SERIAL-2", "TRIAL", "2020-01-01", "O'Brien" });
-            Assert.Equal(2, sql.selectFrom("license").Count);
+            sql.freeQuery("delete from usuario");
+            sql.insertOn("usuario", new[] { "ana@lab.example", "Ana", "Pérez", "x1" });
+            sql.insertOn("usuario", new[] { "sean@lab.example", "Sean", "O'Brien", "x2" });
+            Assert.Equal(2, sql.selectFrom("usuario").Count);
 
-            List<List<string>> trial = sql.selectFromWhere("license", "estado", "=", "'TRIAL'", "");
-            Assert.Equal(new List<string> { "SERIAL-2", "TRIAL", "2020-01-01", "O'Brien" }, trial[0]);
+            List<List<string>> sean = sql.selectFromWhere("usuario", "nombres", "=", "'Sean'", "");
+            Assert.Equal(new List<string> { "sean@lab.example", "Sean", "O'Brien", "x2" }, sean[0]);
 
-            sql.update("license", new[] { "estado", "fecha_exp" }, new[] { "BLOCKED", "2021-02-02" }, "serial", "=", "'SERIAL-2'");
-            Assert.Equal("BLOCKED", sql.selectFromWhere("license", "serial", "=", "'SERIAL-2'", "")[0][1]);
+            sql.update("usuario", new[] { "nombres", "password" }, new[] { "Seán", "x3" }, "correo", "=", "'sean@lab.example'");
+            Assert.Equal("Seán", sql.selectFromWhere("usuario", "correo", "=", "'sean@lab.example'", "")[0][1]);
 
-            sql.delete("license", "serial", "SERIAL-1");
-            Assert.Single(sql.selectFrom("license"));
+            sql.delete("usuario", "correo", "ana@lab.example");
+            Assert.Single(sql.selectFrom("usuario"));
+            sql.freeQuery("delete from usuario");
             Assert.False(sql.freeQuery("select * from no_such_table"));
         }
 
