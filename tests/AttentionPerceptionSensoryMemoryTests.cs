@@ -11,7 +11,6 @@ namespace WundtsLab.Tests
     {
         private readonly List<bool> answers = new List<bool>();
 
-
         private static string FieldText(object script, string field) { return Lab.Get(script, field)?.ToString(); }
 
         /// <summary>Lets time pass in small steps until the condition holds; returns what was shown and heard meanwhile.</summary>
