@@ -78,11 +78,11 @@ namespace WundtsLab.Host
 
         private static void Click(string target, string argument)
         {
-            string[] sm = target.Split('.');
-            MonoBehaviour script = Find(sm[0]);
+            string[] parts = target.Split('.');
+            MonoBehaviour script = Find(parts[0]);
             MethodInfo method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .Where(m => m.Name == sm[1] && m.GetParameters().Length == (argument == null ? 0 : 1)).FirstOrDefault()
-                ?? throw new InvalidOperationException(sm[0] + " no tiene " + sm[1]);
+                .Where(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1)).FirstOrDefault()
+                ?? throw new InvalidOperationException(parts[0] + " no tiene " + parts[1]);
             object[] args = argument == null ? new object[0] : new[] { Argument(script, method.GetParameters()[0].ParameterType, argument) };
             method.Invoke(script, args);
         }
@@ -100,11 +100,11 @@ namespace WundtsLab.Host
 
         private static void Type(string target, string text)
         {
-            string[] sf = target.Split('.');
-            MonoBehaviour script = Find(sf[0]);
-            object value = script.GetType().GetField(sf[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(script);
+            string[] parts = target.Split('.');
+            MonoBehaviour script = Find(parts[0]);
+            object value = script.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(script);
             InputField input = value as InputField ?? (value as GameObject)?.GetComponent<InputField>()
-                ?? throw new InvalidOperationException(sf[0] + " no tiene el campo " + sf[1]);
+                ?? throw new InvalidOperationException(parts[0] + " no tiene el campo " + parts[1]);
             input.Select();
             input.text = text;
         }
@@ -113,7 +113,7 @@ namespace WundtsLab.Host
         public static List<KeyValuePair<string, string>> Screen()
         {
             List<KeyValuePair<string, string>> lines = new List<KeyValuePair<string, string>>();
-            foreach (Transform child in WundtsLab.Host.Scene.Canvas.transform)
+            foreach (Transform child in Scene.Canvas.transform)
                 Walk(child.gameObject, "", lines);
             return lines;
         }
