@@ -23,7 +23,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a request; the task ends with (status, body, error), error null on a 2xx answer.</summary>
-        internal static Task<(long, byte[], string)> Send(string url, string method, byte[] body, IDictionary<string, string> headers)
+        internal static Task<(long status, byte[] body, string error)> Send(string url, string method, byte[] body, IDictionary<string, string> headers)
         {
             return Task.Run(async () =>
             {
@@ -68,7 +68,7 @@ namespace UnityEngine
 
     public class WWW : IAwaitable, IDisposable
     {
-        private readonly Task<(long, byte[], string)> request;
+        private readonly Task<(long status, byte[] body, string error)> request;
         public string url { get; private set; }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -80,8 +80,8 @@ namespace UnityEngine
         }
 
         public bool WaitDone() { request.Wait(); return true; }
-        public string error { get { WaitDone(); return request.Result.Item3; } }
-        public string text { get { WaitDone(); return Encoding.UTF8.GetString(request.Result.Item2); } }
+        public string error { get { WaitDone(); return request.Result.error; } }
+        public string text { get { WaitDone(); return Encoding.UTF8.GetString(request.Result.body); } }
         public void Dispose() { }
     }
 }
@@ -124,7 +124,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            Task<(long, byte[], string)> send = Http.Send(url, method, uploadHandler?.data, headers);
+            Task<(long status, byte[] body, string error)> send = Http.Send(url, method, uploadHandler?.data, headers);
             return new UnityWebRequestAsyncOperation
             {
                 task = send.ContinueWith(t =>
