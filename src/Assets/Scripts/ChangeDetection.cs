@@ -44,7 +44,7 @@ public class ChangeDetection : MonoBehaviour {
 
 	public void newChangeDetection (){
 		aciertos = 0; fallas = 0; indice = 0; info.text = "";
-		renderer.color = new Color32 ((byte)0, (byte)0, (byte)0, (byte)255);
+		renderer.color = new Color32 (0, 0, 0, 255);
 		cdScore = new ChangeDetectionScore ();
 		score = new List<ChangeDetectionScore> ();
 		testFlag = true;
@@ -79,7 +79,7 @@ public class ChangeDetection : MonoBehaviour {
 
 			diferente = false;
 			CancelInvoke ();
-			renderer.color = new Color32 ((byte)255, (byte)255, (byte)255, (byte)255);
+			renderer.color = new Color32 (255, 255, 255, 255);
 
 			List<Sprite> misImagenes = new List<Sprite>();
 
@@ -208,7 +208,7 @@ public class ChangeDetection : MonoBehaviour {
 		sameButton.interactable = !blocked;
 		differentButton.interactable = !blocked;
 		continueButton.interactable = blocked;
-		renderer.color = new Color32 ((byte)0, (byte)0, (byte)0, (byte)255);
+		renderer.color = new Color32 (0, 0, 0, 255);
 		info.text = "";
 	}
 	public void sameButtonPressed(){

@@ -68,7 +68,7 @@ public class SuffixEffect : MonoBehaviour
 
         inputs.Add(responses);
 
-        temp1 = (GameObject)Instantiate(keyBoard, gameObject.transform);
+        temp1 = Instantiate(keyBoard, gameObject.transform);
         temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
         temp1.GetComponent<KeyBoard>().blockKeyboard(true);
 
