@@ -74,7 +74,7 @@ public class VonRestorffEffect : MonoBehaviour
         this.renderHeader = new List<string>();
 
         this.inputs.Add(this.responses);
-        this.temp1 = (Instantiate(this.keyBoard, this.gameObject.transform));
+        this.temp1 = Instantiate(this.keyBoard, this.gameObject.transform);
         this.temp1.GetComponent<KeyBoard>().newKeyBoard(this.inputs, false, true, false);
         this.temp1.GetComponent<KeyBoard>().blockKeyboard(true);
         this.indice = 0;

@@ -79,7 +79,7 @@ public class WordSuperiority : MonoBehaviour
         this.permiso = true;
         this.testFlag = true;
         this.inputs.Add(this.responses);
-        this.temp1 = (Instantiate(this.keyBoard, this.gameObject.transform));
+        this.temp1 = Instantiate(this.keyBoard, this.gameObject.transform);
         this.temp1.GetComponent<KeyBoard>().newKeyBoard(this.inputs, false, true, false);
         this.temp1.GetComponent<KeyBoard>().blockKeyboard(true);
     }

@@ -246,10 +246,10 @@ public class StroopEffect : MonoBehaviour
 
     private void blockButtonsForTest(bool blocked)
     {
-        redButton.interactable = (!blocked);
-        blueButton.interactable = (!blocked);
-        greenButton.interactable = (!blocked);
-        continueButton.interactable = (blocked);
+        redButton.interactable = !blocked;
+        blueButton.interactable = !blocked;
+        greenButton.interactable = !blocked;
+        continueButton.interactable = blocked;
     }
     
 
