@@ -11,7 +11,7 @@ public class ColorVision : MonoBehaviour {
 	// Text that will present each stimuli.
 	public Text stimuli;
 	public GameObject keyBoard;
-	private GameObject temp1;
+	private GameObject keyBoardInstance;
 	private List<InputField> inputs;
 	public InputField responses;
 
@@ -72,9 +72,9 @@ public class ColorVision : MonoBehaviour {
 		inputs = new List<InputField>();
 		renderHeader = new List<string>();
 		inputs.Add (responses);
-		temp1 = Instantiate(keyBoard, gameObject.transform);
-		temp1.GetComponent<KeyBoard> ().newKeyBoard (inputs, false, false,false);
-		temp1.GetComponent<KeyBoard> ().blockKeyboard (true);
+		keyBoardInstance = Instantiate(keyBoard, gameObject.transform);
+		keyBoardInstance.GetComponent<KeyBoard> ().newKeyBoard (inputs, false, false,false);
+		keyBoardInstance.GetComponent<KeyBoard> ().blockKeyboard (true);
 		indice = 0; testFlag = true;longInt = 7;
 	}
 		
@@ -82,7 +82,7 @@ public class ColorVision : MonoBehaviour {
 	 * And also to get the score of the current one.
 	 */
 	public void continuar(){
-		temp1.GetComponent<KeyBoard> ().blockKeyboard (false);
+		keyBoardInstance.GetComponent<KeyBoard> ().blockKeyboard (false);
 		print ("Here we go");
 		if (indice != 0) {
 			respuestaUsuario = responses.text;
@@ -159,7 +159,7 @@ public class ColorVision : MonoBehaviour {
 	}
 
 	public void closeNowSerialPosition (){
-		Destroy(temp1);
+		Destroy(keyBoardInstance);
 		Destroy(this.gameObject);
 	}
 
@@ -177,7 +177,7 @@ public class ColorVision : MonoBehaviour {
 			respuestaCorrecta = stimuliConstruct;
 			stimuliConstruct = "";
 			tipoestimulo = "LETRAS";
-			temp1.GetComponent<KeyBoard> ().blockKeyboard (false);
+			keyBoardInstance.GetComponent<KeyBoard> ().blockKeyboard (false);
 			continueButton.interactable = true;
 		} else {
 			selectedItem = olg.getPredefinedNoRepeatRandom (diccionario, stimuliConstruct);
@@ -203,7 +203,7 @@ public class ColorVision : MonoBehaviour {
 			stimuliConstruct = "";
 			soundIndex = 0;
 			tipoestimulo = "VOZ";
-			temp1.GetComponent<KeyBoard> ().blockKeyboard (false);
+			keyBoardInstance.GetComponent<KeyBoard> ().blockKeyboard (false);
 			continueButton.interactable = true;
 		} else {
 			switch (stimuliConstruct [soundIndex].ToString()) {

@@ -14,7 +14,7 @@ public class EncodingSpecificity : MonoBehaviour
     private string experimentName = "Encoding Specificity";
 
     public GameObject keyBoard;
-    GameObject temp1;
+    GameObject keyBoardInstance;
     List<InputField> inputs;
 
     public InputField responses;
@@ -77,9 +77,9 @@ public class EncodingSpecificity : MonoBehaviour
 
         inputs.Add(responses);
 
-        temp1 = Instantiate(keyBoard, gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         
         indice = 0;
         chrono = 8;
@@ -96,7 +96,7 @@ public class EncodingSpecificity : MonoBehaviour
         info.text = "Observe atentamente";
         if (fase == 2)
         {
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
         }
         
     }

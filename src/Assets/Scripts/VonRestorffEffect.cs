@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class VonRestorffEffect : MonoBehaviour
 {
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
 
     private List<InputField> inputs;
     public InputField responses;
@@ -74,9 +74,9 @@ public class VonRestorffEffect : MonoBehaviour
         this.renderHeader = new List<string>();
 
         this.inputs.Add(this.responses);
-        this.temp1 = Instantiate(this.keyBoard, this.gameObject.transform);
-        this.temp1.GetComponent<KeyBoard>().newKeyBoard(this.inputs, false, true, false);
-        this.temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        this.keyBoardInstance = Instantiate(this.keyBoard, this.gameObject.transform);
+        this.keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(this.inputs, false, true, false);
+        this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         this.indice = 0;
         this.testFlag = true;
 		longInt = 7; //SET LONG INT.
@@ -85,7 +85,7 @@ public class VonRestorffEffect : MonoBehaviour
     public void continuar()
     {
         this.continueButton.interactable = false;
-        this.temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         print("Here we go");
         if (indice != 0)
         {
@@ -136,7 +136,7 @@ public class VonRestorffEffect : MonoBehaviour
 
     public void closeNowVonRestorffEffect()
     {
-        Destroy(this.temp1);
+        Destroy(this.keyBoardInstance);
         Destroy(this.gameObject);
     }
 
@@ -158,7 +158,7 @@ public class VonRestorffEffect : MonoBehaviour
 			respuestaCorrecta = stimuliConstruct;
 			stimuliConstruct = "";
 			this.tipoestimulo = "LETRAS";
-			this.temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+			this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
 			this.continueButton.interactable = true;
 		}
 		else
@@ -195,7 +195,7 @@ public class VonRestorffEffect : MonoBehaviour
             this.stimuliConstruct = "";
             this.soundIndex = 0;
             this.tipoestimulo = "VOZ";
-            this.temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             this.continueButton.interactable = true;
         }
         else

@@ -7,7 +7,7 @@ using System.Text;
 public class WordSuperiority : MonoBehaviour
 {
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
 
     private List<InputField> inputs;
     public InputField responses;
@@ -79,9 +79,9 @@ public class WordSuperiority : MonoBehaviour
         this.permiso = true;
         this.testFlag = true;
         this.inputs.Add(this.responses);
-        this.temp1 = Instantiate(this.keyBoard, this.gameObject.transform);
-        this.temp1.GetComponent<KeyBoard>().newKeyBoard(this.inputs, false, true, false);
-        this.temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        this.keyBoardInstance = Instantiate(this.keyBoard, this.gameObject.transform);
+        this.keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(this.inputs, false, true, false);
+        this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
     }
 
     public void continuar()
@@ -97,7 +97,7 @@ public class WordSuperiority : MonoBehaviour
             this.respuestaCorrecta = this.listaOpciones[this.opcionestimulo][0].ToString();
 
             this.continueButton.interactable = false;
-            this.temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+            this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
             print("Here we go");
             if (indice != 0)
             {
@@ -176,7 +176,7 @@ public class WordSuperiority : MonoBehaviour
             aux[14] = this.listaOpciones[this.opcionestimulo][0];
         }
         this.info.text = aux.ToString();
-        this.temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+        this.keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
         this.continueButton.interactable = true;
     }
 

@@ -11,7 +11,7 @@ public class SuffixEffect : MonoBehaviour
 {
     public readonly int REPETICIONES = 20;
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     private List<InputField> inputs;
     public InputField responses;
     private string experimentName = "Suffix Effect";
@@ -68,9 +68,9 @@ public class SuffixEffect : MonoBehaviour
 
         inputs.Add(responses);
 
-        temp1 = Instantiate(keyBoard, gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
 
         indice = 0;
         testFlag = true;
@@ -83,7 +83,7 @@ public class SuffixEffect : MonoBehaviour
     {
 
         continueButton.interactable = false;
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         print("Here we go");
         talkingIcon.gameObject.SetActive(false);
         stimuli.text = "+";
@@ -145,7 +145,7 @@ public class SuffixEffect : MonoBehaviour
 
     public void closeNowSuffixEffect()
     {
-        Destroy(temp1);     
+        Destroy(keyBoardInstance);     
         Destroy(gameObject);
     }
 
@@ -165,7 +165,7 @@ public class SuffixEffect : MonoBehaviour
             respuestaCorrecta = stimuliConstruct;
             stimuliConstruct = "";
             tipoestimulo = "LETRAS";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
         }
         else
@@ -200,7 +200,7 @@ public class SuffixEffect : MonoBehaviour
             stimuliConstruct = "";
             soundIndex = 0;
             tipoestimulo = "VOZ";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
         }
         else

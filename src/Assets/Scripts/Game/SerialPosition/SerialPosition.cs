@@ -14,7 +14,7 @@ public class SerialPosition : MonoBehaviour
     private string experimentName = "Serial Position";
 
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     private List<InputField> inputs;
 
 
@@ -84,9 +84,9 @@ public class SerialPosition : MonoBehaviour
         renderHeader = new List<string>();
         inputs.Add(responses);
 
-        temp1 = Instantiate(keyBoard, this.gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, this.gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
 
         indice = 0;
         testFlag = true;
@@ -100,7 +100,7 @@ public class SerialPosition : MonoBehaviour
     {
 
         continueButton.interactable = false;
-		temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+		keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
 
 		print("Here we go");
         
@@ -169,7 +169,7 @@ public class SerialPosition : MonoBehaviour
     public void closeNowSerialPosition()
     {
 
-        Destroy(temp1);
+        Destroy(keyBoardInstance);
         Destroy(this.gameObject);
     }
 
@@ -189,7 +189,7 @@ public class SerialPosition : MonoBehaviour
             respuestaCorrecta = stimuliConstruct;
             stimuliConstruct = "";
             tipoestimulo = "LETRAS";
-			temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+			keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
 			continueButton.interactable = true;
 		}
         else
@@ -227,7 +227,7 @@ public class SerialPosition : MonoBehaviour
             stimuliConstruct = "";
             soundIndex = 0;
             tipoestimulo = "VOZ";
-			temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+			keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
 			continueButton.interactable = true;
 		}
         else
