@@ -157,7 +157,7 @@ public class CategoricalPerception_Identification : MonoBehaviour {
 	}
 
 	private void showNumber(){
-		if (stimuliConstruct.Length == 7) {
+		if (stimuliConstruct.Length == longInt) {
 			CancelInvoke ();
 			stimuli.text = "";
 			print (stimuliConstruct);
@@ -175,7 +175,7 @@ public class CategoricalPerception_Identification : MonoBehaviour {
 	} 
 
 	void constructTheStimuli(){
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < longInt; i++) {
 			selectedItem = olg.getPredefinedNoRepeatRandom (diccionario, stimuliConstruct);
 			stimuliConstruct += selectedItem;
 		}
