@@ -9,7 +9,7 @@ public class IrrelevantSpeechEffect : MonoBehaviour
 {
 
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     private List<InputField> inputs;
 
     public InputField responses;
@@ -62,9 +62,9 @@ public class IrrelevantSpeechEffect : MonoBehaviour
         inputs = new List<InputField>();
         renderHeader = new List<string>();
         inputs.Add(responses);
-        temp1 = Instantiate(keyBoard, this.gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, this.gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         indice = 0;
         testFlag = true;
         longInt = 7;
@@ -73,7 +73,7 @@ public class IrrelevantSpeechEffect : MonoBehaviour
     public void continuar()
     {
         continueButton.interactable = false;
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         print("Here we go");
 
         if (indice != 0)
@@ -142,7 +142,7 @@ public class IrrelevantSpeechEffect : MonoBehaviour
 
     public void closeNowIrrelevantSpeechEffect()
     {
-        Destroy(temp1);
+        Destroy(keyBoardInstance);
         Destroy(this.gameObject);
     }
     
@@ -162,7 +162,7 @@ public class IrrelevantSpeechEffect : MonoBehaviour
             respuestaCorrecta = stimuliConstruct;
             stimuliConstruct = "";
             tipoestimulo = "LETRAS";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
         }
         else

@@ -6,7 +6,7 @@ public class PositionError : MonoBehaviour
 {
 
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     private List<InputField> inputs;
 
     public InputField responses;
@@ -54,9 +54,9 @@ public class PositionError : MonoBehaviour
         inputs = new List<InputField>();
         renderHeader = new List<string>();
         inputs.Add(responses);
-        temp1 = Instantiate(keyBoard, this.gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, this.gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         indice = 0;
         testFlag = true;
     }
@@ -64,7 +64,7 @@ public class PositionError : MonoBehaviour
     public void continuar()
     {
         continueButton.interactable = false;
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         print("Here we go");
         if (indice != 0)
         {
@@ -115,7 +115,7 @@ public class PositionError : MonoBehaviour
 
     public void closeNowPositionError()
     {
-        Destroy(temp1);
+        Destroy(keyBoardInstance);
         Destroy(this.gameObject);
     }
     public void pauseExperiment()
@@ -134,7 +134,7 @@ public class PositionError : MonoBehaviour
             respuestaCorrecta = stimuliConstruct;
             stimuliConstruct = "";
             tipoestimulo = "LETRAS";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
             return;
         }
@@ -162,7 +162,7 @@ public class PositionError : MonoBehaviour
             stimuliConstruct = "";
             soundIndex = 0;
             tipoestimulo = "VOZ";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
             return;
         }

@@ -34,7 +34,7 @@ public class PartialReport : MonoBehaviour
 	private List<InputField> inputs;
 
 	public GameObject keyBoard;
-	private GameObject temp1;
+	private GameObject keyBoardInstance;
 
 	private int randBlock;
 	private int randTone;
@@ -64,9 +64,9 @@ public class PartialReport : MonoBehaviour
 		toneIndex = 0;
 		inputs.Add(inputText);
 
-		temp1 = Instantiate(keyBoard, this.gameObject.transform);
-		temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);//enable keyboard
-		temp1.GetComponent<KeyBoard>().blockKeyboard(true);//we block it
+		keyBoardInstance = Instantiate(keyBoard, this.gameObject.transform);
+		keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);//enable keyboard
+		keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);//we block it
 
 
 		indice = 0;//reset index on results
@@ -143,7 +143,7 @@ public class PartialReport : MonoBehaviour
 
 	public void closeNowPartialReport()
     {
-		Destroy(this.temp1);
+		Destroy(this.keyBoardInstance);
 		Destroy(this.gameObject);
     }
 
@@ -173,7 +173,7 @@ public class PartialReport : MonoBehaviour
 	{
 		stimuli.text = "";
 		//SHOW a text box and a tone button to choose the answer
-		temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+		keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
 		continueButton.interactable = true;
 	}
 

@@ -11,7 +11,7 @@ public class ModalityEffect : MonoBehaviour
     //Mojón para el teclado
     public GameObject keyBoard;
     //Mojón para guardar el teclado
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     //Mojón para las entradas
     private List<InputField> inputs;
     //Mojón para la entrada 
@@ -72,9 +72,9 @@ public class ModalityEffect : MonoBehaviour
         inputs = new List<InputField>();
         renderHeader = new List<string>();
         inputs.Add(responses);
-        temp1 = Instantiate(keyBoard, gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, false, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         indice = 0;
         testFlag = true;
     }
@@ -82,7 +82,7 @@ public class ModalityEffect : MonoBehaviour
     public void continuar()
     {
         continueButton.interactable = false;
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         print("Here we go");
         stimuli.text = "+";
 
@@ -149,7 +149,7 @@ public class ModalityEffect : MonoBehaviour
     #region Cerrar
     public void closeNowModalityEffect()
     {
-        Destroy(temp1);
+        Destroy(keyBoardInstance);
         Destroy(gameObject);
     }
     #endregion
@@ -174,7 +174,7 @@ public class ModalityEffect : MonoBehaviour
             respuestaCorrecta = stimuliConstruct;
             stimuliConstruct = "";
             tipoestimulo = "LETRAS";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
 
         }
@@ -211,7 +211,7 @@ public class ModalityEffect : MonoBehaviour
             stimuliConstruct = "";
             soundIndex = 0;
             tipoestimulo = "VOZ";
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             continueButton.interactable = true;
         }
         else

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Brown_Peterson : MonoBehaviour{
 
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     private List<InputField> inputs;
 
     public InputField responses;
@@ -70,9 +70,9 @@ public class Brown_Peterson : MonoBehaviour{
         renderHeader = new List<string>();
 
         inputs.Add(responses);
-        temp1 = Instantiate(keyBoard, this.gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, this.gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
 
         indice = 0;
         testFlag = true;
@@ -151,7 +151,7 @@ public class Brown_Peterson : MonoBehaviour{
     public void continuar(){
 
         continueButton.interactable = false;
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
 
         print("Here we go");
         if (indice != 0) {
@@ -224,7 +224,7 @@ public class Brown_Peterson : MonoBehaviour{
         if (indexSecundaryStimuli >= longInt)
         {
             blockButtonsForTest(true);
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             info.text = "Indique las 3 letras mostradas al inicio.";
             stimuli.text = "";
             stimuliConstruct = "";

@@ -10,7 +10,7 @@ public class LinkWordDemostration : MonoBehaviour
     public readonly int REPETICIONES = 20;
     private string experimentName = "Link Word Demonstration";
     public GameObject keyBoard;
-    private GameObject temp1;
+    private GameObject keyBoardInstance;
     private List<InputField> inputs;
     private string preRespuestaUsuario = "";
     public InputField responses;
@@ -62,9 +62,9 @@ public class LinkWordDemostration : MonoBehaviour
         inputs.Add(responses);
 
         //Esto me crea un teclado numerico
-        temp1 = Instantiate(keyBoard, gameObject.transform);
-        temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
-        temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, gameObject.transform);
+        keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false, true, false);
+        keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
         indice = 0;
         chrono = 8;
         testFlag = true;
@@ -79,7 +79,7 @@ public class LinkWordDemostration : MonoBehaviour
         info.text = "Observe atentamente";
         if (fase==2)
         {
-            temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+            keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
         }
     }
 

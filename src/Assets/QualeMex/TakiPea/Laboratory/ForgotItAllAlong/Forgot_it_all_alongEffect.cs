@@ -8,7 +8,7 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
 {
 
     public GameObject keyBoard;
-	GameObject temp1;
+	GameObject keyBoardInstance;
 	List<InputField> inputs;
 
 	public InputField responses;
@@ -60,9 +60,9 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
 		inputs = new List<InputField>();
 		renderHeader = new List<string>();
         inputs.Add(responses);
-        temp1 = Instantiate(keyBoard, gameObject.transform);
-		temp1.GetComponent<KeyBoard>().newKeyBoard(inputs, false,true,false);
-		temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+        keyBoardInstance = Instantiate(keyBoard, gameObject.transform);
+		keyBoardInstance.GetComponent<KeyBoard>().newKeyBoard(inputs, false,true,false);
+		keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
 		indice = 0;
 		chrono = 8;
 		testFlag = true;
@@ -151,7 +151,7 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
             else
             {
                 InvokeRepeating("chronometer", 0, 1);
-                temp1.GetComponent<KeyBoard>().blockKeyboard(false);
+                keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(false);
             }
 
 
@@ -166,7 +166,7 @@ public class Forgot_it_all_alongEffect : MonoBehaviour
                 respuestaUsuario = "";
                 continueButton.interactable = true;
                 info.text = "Indique la veracidad según sea el caso";
-                temp1.GetComponent<KeyBoard>().blockKeyboard(true);
+                keyBoardInstance.GetComponent<KeyBoard>().blockKeyboard(true);
                 return;
             }
             int aleatorio2 = olg.getPredefinedRandomNoRepeatNumbers(0, fase2.Count, anterioresNumeros);
