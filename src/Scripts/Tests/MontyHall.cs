@@ -107,10 +107,10 @@ public class MontyHall : MonoBehaviour
         if (indice != 0)
         {
             mHScore = new MontyHallScore();
-            mHScore.Indice = (indice);
-            mHScore.PrimerOpcion = (primerOpcion);
-            mHScore.SegundaOpcion = (segundaOpcion);
-            mHScore.RespuestaCorrecta = (respuestaCorrecta);
+            mHScore.Indice = indice;
+            mHScore.PrimerOpcion = primerOpcion;
+            mHScore.SegundaOpcion = segundaOpcion;
+            mHScore.RespuestaCorrecta = respuestaCorrecta;
             score.Add(mHScore);
         }
         resetOptions();
