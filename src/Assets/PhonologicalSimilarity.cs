@@ -299,12 +299,12 @@ public class PhonologicalSimilarity : MonoBehaviour
     private void placeIncorrectWords()
     {
         List<int> numberSelected = new List<int>();
-        int[] correctos = GetDigits(bloquesErroneos);
-        for (int i = 0; i < correctos.Length; i++)
+        int[] incorrectos = GetDigits(bloquesErroneos);
+        for (int i = 0; i < incorrectos.Length; i++)
         {
             int selectedIndex = olg.getPredefinedRandomNoRepeatNumbers(0, diccionarioPalabrasBasura.Count, numberSelected);
             numberSelected.Add(selectedIndex);
-            switch (correctos[i])
+            switch (incorrectos[i])
             {
                 case 1:
                     blockText1.text = diccionarioPalabrasBasura[selectedIndex];
