@@ -150,18 +150,18 @@ public class LinkWordDemostration : MonoBehaviour
                 return;
             }
 
-            int temp2 = olg.getPredefinedRandomNoRepeatNumbers(0, fase2.Count, anterioresNumeros);
+            int aleatorio2 = olg.getPredefinedRandomNoRepeatNumbers(0, fase2.Count, anterioresNumeros);
 
-            anterioresNumeros.Add(temp2);
+            anterioresNumeros.Add(aleatorio2);
 
             preRespuestaUsuario = "";
             respuestaUsuario = "";
             responses.text = "";
-            stimuli.text = fase2[temp2];
-            respuestaCorrecta = respuestas[temp2];
+            stimuli.text = fase2[aleatorio2];
+            respuestaCorrecta = respuestas[aleatorio2];
             print(respuestaCorrecta);
             preRespuestaUsuario = respuestaCorrecta;
-            estimuloOriginal = fase1[temp2];
+            estimuloOriginal = fase1[aleatorio2];
         }
         indice++;
     }
