@@ -143,8 +143,8 @@ public class PhonologicalSimilarity : MonoBehaviour
             renderHeader.Add("Índice");
             renderHeader.Add("Índice estímulo");
             renderHeader.Add("Índice correcto");
-            GameObject temp1 = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
-            temp1.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, REPETICIONES);
+            GameObject scoreObject = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
+            scoreObject.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, REPETICIONES);
             closeNowPhonologicalSimilarity();
         }
     }

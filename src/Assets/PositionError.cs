@@ -107,8 +107,8 @@ public class PositionError : MonoBehaviour
             renderHeader.Add("Índice");
             renderHeader.Add("Respuesta usuario");
             renderHeader.Add("Respuesta correcta");
-            GameObject temp1 = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
-            temp1.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, REPETICIONES);
+            GameObject scoreObject = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
+            scoreObject.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, REPETICIONES);
             closeNowPositionError();
         }
     }

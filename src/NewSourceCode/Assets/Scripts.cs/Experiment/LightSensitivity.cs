@@ -105,8 +105,8 @@ public class LightSensitivity : MonoBehaviour
             renderHeader.Add("Ojo");
             renderHeader.Add("Opacidad (0-255%)");
             renderHeader.Add("Fallas en ojo");
-            GameObject temp1 = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
-            temp1.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, 2);
+            GameObject scoreObject = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
+            scoreObject.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, 2);
             destroyThis();
         }
         else

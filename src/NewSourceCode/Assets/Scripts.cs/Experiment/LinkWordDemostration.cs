@@ -144,8 +144,8 @@ public class LinkWordDemostration : MonoBehaviour
                 renderHeader.Add("Respuesta usuario");
                 renderHeader.Add("Respuesta sugerida");
                 renderHeader.Add("Muestra");
-                GameObject temp1 = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
-                temp1.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, fase2.Count);
+                GameObject scoreObject = Instantiate(experimentScores, GameObject.FindWithTag("TestParent").transform);
+                scoreObject.GetComponent<ResultsManager>().newExperimentResult(renderScore, renderHeader, fase2.Count);
                 closeNowLinkWordDemostration();
                 return;
             }
