@@ -11,8 +11,6 @@ namespace WundtsLab.Tests
     {
         private readonly List<bool> answers = new List<bool>();
 
-        private static string FieldText(object script, string field) { return Lab.Get(script, field)?.ToString(); }
-
         /// <summary>Lets time pass in small steps until the condition holds; returns what was shown and heard meanwhile.</summary>
         private static List<string> Until(System.Func<bool> ready)
         {
@@ -52,7 +50,7 @@ namespace WundtsLab.Tests
             for (int i = 0; i < 20; i++)
             {
                 Lab.Run(i % 2 == 0 ? "click AttentionalBlink.continuarButton" : "key Space", "wait 5.1");
-                string path = FieldText(ab, "stimulConstruct");
+                string path = Lab.FieldText(ab, "stimulConstruct");
                 List<string> right = new List<string>();
                 if (path.Contains("J")) right.Add(i % 2 == 0 ? "click AttentionalBlink.pressJButton jButton" : "key C");
                 if (path.Contains("K")) right.Add(i % 2 == 0 ? "click AttentionalBlink.pressKButton kButton" : "key M");
@@ -86,7 +84,7 @@ namespace WundtsLab.Tests
             {
                 Lab.Run("click SimonEffect.continuar");
                 Until(() => se.redButton.interactable);
-                bool rojo = FieldText(se, "respuestaCorrecta") == "ROJO";
+                bool rojo = Lab.FieldText(se, "respuestaCorrecta") == "ROJO";
                 Assert.Equal(rojo ? "RGBA(255, 0, 0, 255)" : "RGBA(0, 0, 255, 255)", ((Color32)se.stimul.GetComponent<Image>().color).ToString());
                 Lab.Run(Answer(rojo ? "key C" : "key M", rojo ? "click SimonEffect.blueButtonPressed" : "click SimonEffect.redButtonPressed"));
             }
@@ -129,7 +127,7 @@ namespace WundtsLab.Tests
                 // Words are answered by the word, colour sections by the colour the word is drawn in
                 string stimul = Lab.Shown("stroopEffect(Clone)/stimul");
                 int k = stimul.Contains("[color") ? System.Array.FindIndex(rgb, c => stimul.Contains("RGBA(" + c + ", 255)")) : System.Array.IndexOf(colores, stimul.Trim('"'));
-                Assert.Equal(colores[k], FieldText(st, "respuestaCorrecta"));
+                Assert.Equal(colores[k], Lab.FieldText(st, "respuestaCorrecta"));
                 Lab.Run(Answer(keys[k], keys[(k + 1) % 3]));
             }
             Lab.Run("click StroopEffect.continuar");
@@ -162,7 +160,7 @@ namespace WundtsLab.Tests
             for (int i = 0; i < 20; i++)
             {
                 colors.Add(((Color32)gi.stimuli.color).ToString());
-                bool oscuro = FieldText(gi, "respuestaCorrecta") == "OSCURO";
+                bool oscuro = Lab.FieldText(gi, "respuestaCorrecta") == "OSCURO";
                 Lab.Run(Answer(oscuro ? "key C" : "click GarnerInterference.claroButton", oscuro ? "key M" : "click GarnerInterference.oscuroButton"));
             }
             List<string> rows = Rows();
@@ -178,8 +176,8 @@ namespace WundtsLab.Tests
             {
                 Lab.Run("key Space");
                 bool izquierdo = Length("leftStimuli") > Length("rightStimuli");
-                Assert.Equal(izquierdo, FieldText(ml, "respuestaCorrecta") == "IZQUIERDO");
-                Assert.Equal(FieldText(ml, "formaestimulos").StartsWith(">-<"), Lab.Shown("muller_LyerIllusion(Clone)/leftStimuli/punta inferior").EndsWith("[giro 180°]"));
+                Assert.Equal(izquierdo, Lab.FieldText(ml, "respuestaCorrecta") == "IZQUIERDO");
+                Assert.Equal(Lab.FieldText(ml, "formaestimulos").StartsWith(">-<"), Lab.Shown("muller_LyerIllusion(Clone)/leftStimuli/punta inferior").EndsWith("[giro 180°]"));
                 Lab.Run(Answer(izquierdo ? "key C" : "click Muller_LyerIllusion.rightButtonPressed", izquierdo ? "key M" : "click Muller_LyerIllusion.leftButtonPressed"));
             }
             Lab.Run("click Muller_LyerIllusion.continuar");
@@ -230,7 +228,7 @@ namespace WundtsLab.Tests
                 int sel = Enumerable.Range(0, 4).Single(n => Lab.Shown("metacontrastMasking(Clone)/testComponents[" + (n + 4) + "]").EndsWith("[tamaño (30.00, 38.00)]"));
                 Assert.Equal(sel, (int)Lab.Get(mm, "seleccion"));
                 Lab.Run("wait 0.09");
-                Assert.Equal(FieldText(mm, "masking") == "PRESENTE", mm.testComponents[0].gameObject.activeSelf && !mm.testComponents[4].gameObject.activeSelf);
+                Assert.Equal(Lab.FieldText(mm, "masking") == "PRESENTE", mm.testComponents[0].gameObject.activeSelf && !mm.testComponents[4].gameObject.activeSelf);
                 Lab.Run("wait 0.04");
                 Assert.DoesNotContain(mm.testComponents, c => c.gameObject.activeSelf);
                 int a = Answer(sel, (sel + 1) % 4);
@@ -253,7 +251,7 @@ namespace WundtsLab.Tests
                 seen.AddRange(Until(() => me.continueButton.interactable));
                 string digits = Digits(seen, "modalityEffect(Clone)/stimuli");
                 tipos.Add(seen.Any(l => l.StartsWith("* Sonido")) ? "VOZ" : "LETRAS");
-                Assert.Equal(FieldText(me, "respuestaCorrecta"), digits);
+                Assert.Equal(Lab.FieldText(me, "respuestaCorrecta"), digits);
                 string answer = Answer(digits, digits.Substring(1));
                 if (i % 2 == 0) Lab.Run("type ModalityEffect.responses " + answer);
                 else Lab.Run(answer.Select(d => "click KeyBoard.setLetter " + d).ToArray());

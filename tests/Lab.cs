@@ -70,6 +70,9 @@ namespace WundtsLab.Tests
             return script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(script);
         }
 
+        /// <summary>That field's value as text (the answer an experiment expects, what it drew).</summary>
+        public static string FieldText(object script, string field) { return Get(script, field)?.ToString(); }
+
         /// <summary>What the screen shows now for the object at that path ("" where it is not listed: as the scene built it).</summary>
         public static string Shown(string path) { return Shell.Screen().SingleOrDefault(p => p.Key == path).Value ?? ""; }
 

@@ -9,8 +9,6 @@ namespace WundtsLab.Tests
     /// <summary>Speech and language, concepts, judgement, visual sensation and the audiometer: each run from its card through every trial to its results table.</summary>
     public class LanguageJudgementSensationTests
     {
-        private static string FieldText(object script, string field) { return Lab.Get(script, field)?.ToString(); }
-
         /// <summary>One row per answer, red exactly where the answer was wrong.</summary>
         private static void Check(List<bool> right)
         {
@@ -29,7 +27,7 @@ namespace WundtsLab.Tests
             var right = new List<bool>();
             for (int i = 0; i < 20; i++)
             {
-                string heard = FieldText(x, "respuestaCorrecta");
+                string heard = Lab.FieldText(x, "respuestaCorrecta");
                 Assert.Contains("* Sonido: voces[" + (heard == "DA" ? 0 : 1) + "]", Lab.Run("wait 1"));
                 if (i == 4) Assert.Contains("* Sonido: voces[" + (heard == "DA" ? 0 : 1) + "]", Lab.Run("click CategoricalPerception_Identification.repeatPressed", "wait 1"));
                 right.Add(i % 3 != 0);
@@ -52,7 +50,7 @@ namespace WundtsLab.Tests
                     Assert.Contains(Lab.Run("click CategoricalPerception_Discrimination.pauseExperiment"), l => l.Contains("Categorical Perception-Discrimination"));
                     heard = Lab.Run("click PopPauseMenu.closeThis", "click CategoricalPerception_Discrimination.repeatPressed", "wait 2").Where(l => l.StartsWith("* Sonido")).ToList();
                 }
-                bool same = FieldText(x, "respuestaCorrecta") == "MISMO";
+                bool same = Lab.FieldText(x, "respuestaCorrecta") == "MISMO";
                 Assert.Equal(same ? 1 : 2, heard.Distinct().Count());
                 right.Add(i % 4 != 1);
                 Lab.Run(same == right[i] ? "key C" : "key M");
@@ -69,7 +67,7 @@ namespace WundtsLab.Tests
             for (int i = 0; i < 20; i++)
             {
                 right.Add(i % 3 != 2);
-                Lab.Run((FieldText(x, "respuestaCorrecta") == "ES PALABRA") == right[i] ? "key C" : "key M");
+                Lab.Run((Lab.FieldText(x, "respuestaCorrecta") == "ES PALABRA") == right[i] ? "key C" : "key M");
             }
             Check(right);
         }
@@ -104,7 +102,7 @@ namespace WundtsLab.Tests
             var right = new List<bool>();
             for (int i = 0; i < 20; i++)
             {
-                int tone = int.Parse(FieldText(x, "respuestaCorrecta").Substring(5));
+                int tone = int.Parse(Lab.FieldText(x, "respuestaCorrecta").Substring(5));
                 Assert.Contains("* Sonido: voces[" + (tone - 1) + "]", Lab.Run("wait 1"));
                 right.Add(i % 3 != 1);
                 Lab.Run("click AbsoluteIdentification.tone" + (right[i] ? tone : tone % 9 + 1) + "Pressed", "key Space");
@@ -250,7 +248,7 @@ namespace WundtsLab.Tests
             Lab.Run("key Space");
             for (int i = 0; i < 6; i++)
             {
-                string number = FieldText(x, "respuestaCorrecta");
+                string number = Lab.FieldText(x, "respuestaCorrecta");
                 Assert.Equal("imagenesColorVision[" + "12 29 15 97 16 ".Split(' ').ToList().IndexOf(number) + "]", x.render.sprite.name);
                 right.Add(i % 2 == 0);
                 foreach (char digit in right[i] ? number : "8") Lab.Run("click KeyBoard.setLetter " + digit);

@@ -12,9 +12,7 @@ namespace WundtsLab.Tests
     {
         private static readonly string[] Block = { "firstButtonPressed", "secondButtonPressed", "thirdButtonPressed", "fourthButtonPressed", "fivethButtonPressed", "sixthButtonPressed", "seventhButtonPressed", "eightButtonPressed", "ninethButonPressed" };
 
-        private static object Field(object e, string f) { return Lab.Get(e, f); }
-        private static string FieldText(object e, string f) { return (string)Lab.Get(e, f); }
-        private static bool On(object e, string button) { return ((Button)Field(e, button)).interactable; }
+        private static bool On(object e, string button) { return ((Button)Lab.Get(e, button)).interactable; }
         private static string Reversed(string s) { return new string(s.Reverse().ToArray()); }
 
         /// <summary>Lets simulated time pass until the condition holds.</summary>
@@ -49,7 +47,7 @@ namespace WundtsLab.Tests
         /// <summary>Types the correct answer made over by `right`, or by `wrong`.</summary>
         private static bool Typed(object e, bool ok, Func<string, string> right, Func<string, string> wrong)
         {
-            string c = FieldText(e, "respuestaCorrecta");
+            string c = Lab.FieldText(e, "respuestaCorrecta");
             Lab.Run("type " + e.GetType().Name + ".responses " + (ok ? right(c) : wrong(c)));
             return ok;
         }
@@ -57,7 +55,7 @@ namespace WundtsLab.Tests
         /// <summary>Answers yes where the correct answer is `yes`, or the other way round when the answer must be wrong.</summary>
         private static bool Says(object e, string yes, bool ok, string yesCommand, string noCommand)
         {
-            Lab.Run((FieldText(e, "respuestaCorrecta") == yes) == ok ? yesCommand : noCommand);
+            Lab.Run((Lab.FieldText(e, "respuestaCorrecta") == yes) == ok ? yesCommand : noCommand);
             return ok;
         }
 
@@ -70,7 +68,7 @@ namespace WundtsLab.Tests
             var users = new List<string>();
             for (int i = 0; i < n; i++)
             {
-                var a = answer(i, FieldText(e, "respuestaCorrecta"));
+                var a = answer(i, Lab.FieldText(e, "respuestaCorrecta"));
                 users.Add(a.row);
                 Lab.Run("type " + e.GetType().Name + ".responses " + a.type, "wait 8");
             }
@@ -83,8 +81,8 @@ namespace WundtsLab.Tests
         /// <summary>Clicks the blocks holding the shown words (any order), or three of them and another.</summary>
         private static bool Blocks(object e, bool ok)
         {
-            string c = FieldText(e, "respuestaCorrecta");
-            Assert.Equal(((List<string[]>)Field(e, "diccionarioDeestimulos"))[(int)Field(e, "stimuliGroup")][0], ((Text)Field(e, "blockText" + c[0])).text);
+            string c = Lab.FieldText(e, "respuestaCorrecta");
+            Assert.Equal(((List<string[]>)Lab.Get(e, "diccionarioDeestimulos"))[(int)Lab.Get(e, "stimuliGroup")][0], ((Text)Lab.Get(e, "blockText" + c[0])).text);
             foreach (char d in ok ? Reversed(c) : c.Substring(0, 3) + "123456789".First(x => !c.Contains(x)))
                 Lab.Run("click " + e.GetType().Name + "." + Block[d - '1']);
             return ok;
@@ -98,14 +96,14 @@ namespace WundtsLab.Tests
             var tests = new List<string>();
             var rows = Rows(Trials(e, "continueButton", i =>
             {
-                tests.Add(hits + " de " + Field(e, "longInt") + " Correctos");
+                tests.Add(hits + " de " + Lab.Get(e, "longInt") + " Correctos");
                 hits = 0;
-                foreach (char ch in i % 3 != 1 ? FieldText(e, "respuestaCorrecta") : "AEI") Lab.Run("click KeyBoard.setLetter " + ch);
+                foreach (char ch in i % 3 != 1 ? Lab.FieldText(e, "respuestaCorrecta") : "AEI") Lab.Run("click KeyBoard.setLetter " + ch);
                 return i % 3 != 1;
             }, () =>
             {
                 if (!On(e, "existeButton")) return false;
-                bool real = (int)Field(e, "dicSelector") < 30, says = k++ % 2 == 0;
+                bool real = (int)Lab.Get(e, "dicSelector") < 30, says = k++ % 2 == 0;
                 if (real == says) hits++;
                 Lab.Run(says ? "key C" : "key M");
                 return false;
@@ -136,8 +134,8 @@ namespace WundtsLab.Tests
             var heard = new List<string>();
             var rows = Rows(Trials(e, "continueButton", i =>
             {
-                string c = FieldText(e, "respuestaCorrecta");
-                heard.Add(FieldText(e, "idiomaVoz"));
+                string c = Lab.FieldText(e, "respuestaCorrecta");
+                heard.Add(Lab.FieldText(e, "idiomaVoz"));
                 foreach (char d in i % 3 != 1 ? Reversed(c) : c.Substring(1) + "123456789".First(x => !c.Contains(x))) Lab.Run("click KeyBoard.setLetter " + d);
                 return i % 3 != 1;
             }));
@@ -165,7 +163,7 @@ namespace WundtsLab.Tests
             }, () =>
             {
                 if (!On(e, "correctButton")) return false;
-                bool truth = (int)Field(e, "selectorOperacionMatematicas") < 10, says = m++ % 3 != 0;
+                bool truth = (int)Lab.Get(e, "selectorOperacionMatematicas") < 10, says = m++ % 3 != 0;
                 if (truth == says) good++;
                 Lab.Run(says ? "click OperationSpan.correctAnswer" : "click OperationSpan.wrongAnswer");
                 return false;
@@ -221,8 +219,8 @@ namespace WundtsLab.Tests
         public void ForgotItAllAlongEffect()
         {
             var e = Lab.Open<Forgot_it_all_alongEffect>("showInfoForgot_it_all_alongEffect");
-            var fase1 = (List<string>)Field(e, "fase1");
-            var fase3 = (List<string>)Field(e, "fase3");
+            var fase1 = (List<string>)Lab.Get(e, "fase1");
+            var fase3 = (List<string>)Lab.Get(e, "fase3");
             var users = Study(e, 44, (i, c) => Gap(c, new[] { c.Substring(1, 2), "XY", "" }[i % 3]));
             Lab.Run("key Space");
             for (int i = 0; i < 44; i++)
@@ -247,7 +245,7 @@ namespace WundtsLab.Tests
             Assert.Empty(Lab.Run("wait 120"));
 
             var e = Lab.Open<Remember_Know>("showInfoRemember_Know");
-            var fase1 = (List<string>)Field(e, "fase1");
+            var fase1 = (List<string>)Lab.Get(e, "fase1");
             Lab.Run("key Space");
             Assert.Matches(" -- (RIMA|SINÓNIMO)\"$", Lab.Run("wait 3").Single(l => l.Contains("/stimuli:")));
             Until(() => On(e, "continueButton"), "10");
@@ -255,7 +253,7 @@ namespace WundtsLab.Tests
             var right = new List<bool>();
             for (int i = 0; i < 20; i++)
             {
-                bool shown = FieldText(e, "respuestaCorrecta") == "Fue mostrada", ok = i % 3 != 1, yes = shown == ok;
+                bool shown = Lab.FieldText(e, "respuestaCorrecta") == "Fue mostrada", ok = i % 3 != 1, yes = shown == ok;
                 right.Add(ok);
                 Lab.Run("click Remember_Know." + (yes ? (i % 2 == 0 ? "fuePressed" : "creePressed") : "noPressed"));
             }
@@ -282,7 +280,7 @@ namespace WundtsLab.Tests
             {
                 Assert.Contains(Lab.Run("key Space"), l => l.Contains("/renderer2: [imagen imagenesDisponibles["));
                 right.Add(i % 3 != 1);
-                Lab.Run((bool)Field(e, "diferente") == (i % 3 != 1) ? "key M" : "key C");
+                Lab.Run((bool)Lab.Get(e, "diferente") == (i % 3 != 1) ? "key M" : "key C");
             }
             Assert.Contains("experimentScores(Clone)/resumen: \"Respuestas correctas: " + right.Count(r => r) + " de 20\"", Lab.Run("key Space"));
             Rows(right);
